@@ -1,0 +1,7 @@
+/// <summary>
+/// Message ids for Window.OnSendMessage.
+/// </summary>
+public enum UIMsgID
+{
+    None
+}
