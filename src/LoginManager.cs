@@ -2,7 +2,6 @@ using System.IO;
 using Protocol.Dto.AccountDto;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Util;
 
 
 public class LoginManager : Singleton<LoginManager>

@@ -236,7 +236,7 @@ public class WQZControl
             {
                 if (playTownDown != null)
                 {
-                    playTownDown(0);
+                    playTownDown(1);
                 }
                 currentType = ChessPiecesType.White;
             }

@@ -256,6 +256,9 @@ public class WZQLoginWindow : Window
     public void JoinGame()
     {
         Debug.Log("正常登陆了");
+        AllMsgData allMsgData = AllGameMsgManager.Instance.Read();
+        allMsgData.FirstLogin = 1;
+        AllGameMsgManager.Instance.Write(allMsgData);
         Singleton<GameSceneManager>.Instance.LoadScene("WZQHomeScene");
         WQZUserCenter.Instance.SendGetUserData();
         Singleton<UIManagerTools>.Instance.CloseWZQLoginPanel();

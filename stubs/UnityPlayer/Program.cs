@@ -173,6 +173,9 @@ internal static class Program
         Slider slider = go.GetComponent<Slider>();
         if (slider != null)
             Console.WriteLine("[Show] " + path + " (slider " + slider.value.ToString("F2", CultureInfo.InvariantCulture) + ")");
+        // A bare part of a panel (a sub-panel such as matchObj or uiWinPanel) shows by its name.
+        if (t.childCount == 0 && text == null && input == null && toggle == null && slider == null && go.GetComponent<Button>() == null)
+            Console.WriteLine("[Show] " + path);
         for (int i = 0; i < t.childCount; i++)
             ShowTree(t.GetChild(i), path + "/" + t.GetChild(i).gameObject.name);
     }

@@ -1,0 +1,17 @@
+// Stands in for the ad SDK's dislike callback (written from AdDislike): the proxy that carries the
+// listener to the Java side, of which there is none here.
+using UnityEngine;
+
+namespace ByteDance.Union
+{
+    internal sealed class DislikeInteractionCallback : AndroidJavaProxy
+    {
+        private readonly IDislikeInteractionListener listener;
+
+        public DislikeInteractionCallback(IDislikeInteractionListener listener)
+            : base("DislikeInteractionCallback")
+        {
+            this.listener = listener;
+        }
+    }
+}

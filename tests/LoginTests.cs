@@ -1,0 +1,157 @@
+using System.IO;
+using System.Threading;
+using Protocol;
+using Protocol.Dto.AccountDto;
+using Xunit;
+
+/// <summary>
+/// Issue 3: network, login and the server stand-in, driven as a user does.
+/// </summary>
+public class LoginTests
+{
+    /// <summary>Starts a player on a fresh folder, quick-starts it and waits for its user data.</summary>
+    public static GameProcess LoggedIn(int port, out string dir)
+    {
+        dir = GameProcess.NewDataDir(port);
+        var player = GameProcess.Player(dir);
+        player.Send("wait 4");
+        player.Send("click btnFastStart");
+        player.Expect("UserID:", 20);
+        return player;
+    }
+
+    [Fact]
+    public void QuickStartCreatesAnAccountAndReturningPlayerLogsInWithIt()
+    {
+        int port = GameProcess.FreePort();
+        using var server = GameProcess.Server(port);
+        string dir;
+        using (var player = LoggedIn(port, out dir))
+        {
+            player.Send("wait 2");
+            Assert.Contains("WZQHomePanel", player.Show());
+            server.Expect("#1 -> 0/1");
+            player.Send("quit");
+            Assert.True(player.WaitForExit(10));
+        }
+        var saved = GameProcess.ReadJson(dir, "UserData.json");
+        Assert.Equal("10001", (string)saved["UserName"]);
+        Assert.Matches("^[0-9]{6}$", (string)saved["Password"]);
+        Assert.Equal(1, (int)GameProcess.ReadJson(dir, "AllMsgData.json")["FirstLogin"]);
+
+        using var again = GameProcess.Player(dir);
+        again.Send("wait 4");
+        again.Send("click toggle");
+        again.Send("click btnFastStart");
+        again.Expect("UserID:10001", 20);
+        server.Expect("#2 -> 0/2");
+        Assert.DoesNotContain("10002", server.Output);
+    }
+
+    [Fact]
+    public void TypedAccountLogsInOnlyWithTheRightPassword()
+    {
+        int port = GameProcess.FreePort();
+        using var server = GameProcess.Server(port);
+        string first;
+        string password;
+        using (var creator = LoggedIn(port, out first))
+        {
+            password = (string)GameProcess.ReadJson(first, "UserData.json")["Password"];
+        }
+        string dir = GameProcess.NewDataDir(port);
+        using var player = GameProcess.Player(dir);
+        player.Send("wait 4");
+        player.Send("type nameInput 10001");
+        player.Send("type passwordInput 000000" == password ? "111111" : "000000");
+        int mark = player.Mark();
+        player.Send("click btnStart");
+        player.Expect("登录失败...", 10, mark);
+        player.Send("wait 1");
+        Assert.Equal("", (string)GameProcess.ReadJson(dir, "UserData.json")["UserName"]);
+
+        player.Send("type passwordInput " + password);
+        player.Send("click btnStart");
+        player.Expect("UserID:10001", 10, mark);
+        player.Send("wait 2");
+        Assert.Contains("WZQHomePanel", player.Show());
+        Assert.Equal(password, (string)GameProcess.ReadJson(dir, "UserData.json")["Password"]);
+    }
+
+    [Fact]
+    public void AccountOnlineElsewhereIsKickedAndTheSecondStartSucceeds()
+    {
+        int port = GameProcess.FreePort();
+        using var server = GameProcess.Server(port);
+        string first;
+        using var holder = LoggedIn(port, out first);
+        string dir = GameProcess.NewDataDir(port);
+        File.Copy(Path.Combine(first, "UserData.json"), Path.Combine(dir, "UserData.json"));
+        using var second = GameProcess.Player(dir);
+        second.Send("wait 4");
+        second.Send("click btnFastStart");
+        second.Expect("用户已经在线", 10);
+        holder.ExpectShown("账号在别处登录", 10);
+        Assert.True(holder.WaitForExit(10));
+
+        second.Send("click btnFastStart");
+        second.Expect("UserID:10001", 10);
+    }
+
+    [Fact]
+    public void ReconnectCycleRetriesWarnsAndQuitsUnlessTheServerComesBack()
+    {
+        int lonelyPort = GameProcess.FreePort();
+        using var lonely = GameProcess.Player(GameProcess.NewDataDir(lonelyPort));
+        int latePort = GameProcess.FreePort();
+        using var late = GameProcess.Player(GameProcess.NewDataDir(latePort));
+        int dropPort = GameProcess.FreePort();
+        var dropServer = GameProcess.Server(dropPort);
+        using var dropped = LoggedIn(dropPort, out _);
+        dropServer.Dispose();
+
+        Thread.Sleep(16000);
+        using var lateServer = GameProcess.Server(latePort);
+        lateServer.Expect("-> 0/5", 5);
+        using var backServer = GameProcess.Server(dropPort);
+        backServer.Expect("-> 0/5", 5);
+
+        lonely.ExpectShown("网络断开,尝试重连中", 25);
+        Assert.False(lonely.WaitForExit(25));
+        lonely.ExpectShown("重连失败", 25);
+        Assert.True(lonely.WaitForExit(10));
+        Assert.DoesNotContain("重连失败", late.Show());
+        Assert.DoesNotContain("重连失败", dropped.Show());
+    }
+
+    [Fact]
+    public void ServerAddressThatDoesNotMatchQuits()
+    {
+        int port = GameProcess.FreePort();
+        string dir = GameProcess.NewDataDir(port, data => data["ServerIP"] = "localhost");
+        using var player = GameProcess.Player(dir);
+        player.Send("wait 2");
+        using var server = GameProcess.Server(port);
+        player.ExpectShown("服务器IP异常", 20);
+        Assert.True(player.WaitForExit(10));
+    }
+
+    [Fact]
+    public void ValuesKeepTheirTypeAcrossTheWire()
+    {
+        var stream = new MemoryStream();
+        foreach (object value in new object[] { 7, true, "棋手", null, new UserDataDto { id = 10001, name = "a", scord = 975 } })
+        {
+            byte[] frame = MessageCodec.Encode(MainPack.Rank, Rank.GetUserData, value);
+            stream.Write(frame, 0, frame.Length);
+        }
+        stream.Position = 0;
+        Assert.Equal(7, MessageCodec.Read(stream).value);
+        Assert.Equal(true, MessageCodec.Read(stream).value);
+        Assert.Equal("棋手", MessageCodec.Read(stream).value);
+        Assert.Null(MessageCodec.Read(stream).value);
+        var user = Assert.IsType<UserDataDto>(MessageCodec.Read(stream).value);
+        Assert.Equal(975, user.scord);
+        Assert.Null(MessageCodec.Read(stream));
+    }
+}
