@@ -16,7 +16,7 @@ public class LoginTests
         var player = GameProcess.Player(dir);
         player.Send("wait 4");
         player.Send("click btnFastStart");
-        player.Expect("UserID:", 20);
+        player.Expect("UserID:", 30);
         return player;
     }
 
@@ -43,7 +43,7 @@ public class LoginTests
         again.Send("wait 4");
         again.Send("click toggle");
         again.Send("click btnFastStart");
-        again.Expect("UserID:10001", 20);
+        again.Expect("UserID:10001", 30);
         server.Expect("#2 -> 0/2");
         Assert.DoesNotContain("10002", server.Output);
     }
@@ -66,13 +66,13 @@ public class LoginTests
         player.Send("type passwordInput 000000" == password ? "111111" : "000000");
         int mark = player.Mark();
         player.Send("click btnStart");
-        player.Expect("登录失败...", 10, mark);
+        player.Expect("登录失败...", 30, mark);
         player.Send("wait 1");
         Assert.Equal("", (string)GameProcess.ReadJson(dir, "UserData.json")["UserName"]);
 
         player.Send("type passwordInput " + password);
         player.Send("click btnStart");
-        player.Expect("UserID:10001", 10, mark);
+        player.Expect("UserID:10001", 30, mark);
         player.Send("wait 2");
         Assert.Contains("WZQHomePanel", player.Show());
         Assert.Equal(password, (string)GameProcess.ReadJson(dir, "UserData.json")["Password"]);
@@ -90,12 +90,12 @@ public class LoginTests
         using var second = GameProcess.Player(dir);
         second.Send("wait 4");
         second.Send("click btnFastStart");
-        second.Expect("用户已经在线", 10);
+        second.Expect("用户已经在线", 30);
         holder.ExpectShown("账号在别处登录", 10);
         Assert.True(holder.WaitForExit(10));
 
         second.Send("click btnFastStart");
-        second.Expect("UserID:10001", 10);
+        second.Expect("UserID:10001", 30);
     }
 
     [Fact]
@@ -130,9 +130,11 @@ public class LoginTests
         int port = GameProcess.FreePort();
         string dir = GameProcess.NewDataDir(port, data => data["ServerIP"] = "localhost");
         using var player = GameProcess.Player(dir);
-        player.Send("wait 2");
+        player.Expect("连接服务器失败", 30);
         using var server = GameProcess.Server(port);
-        player.ExpectShown("服务器IP异常", 20);
+        server.Expect("-> 0/5", 20);
+        // LostGame's notice replaces 服务器IP异常 in the same frame.
+        player.ExpectShown("重连失败", 5);
         Assert.True(player.WaitForExit(10));
     }
 

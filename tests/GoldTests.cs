@@ -1,0 +1,89 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// Issue 7: gold keys, boxes and the reward video, driven as a user does.
+/// </summary>
+public class GoldTests
+{
+    private static int Count(GameProcess process, string text)
+    {
+        return Regex.Matches(process.Output, Regex.Escape(text)).Count;
+    }
+
+    [Fact]
+    public void ShopShowsNoKeysAndWantsAVideoFirst()
+    {
+        int port = GameProcess.FreePort();
+        using var server = GameProcess.Server(port);
+        using var player = HomeTests.AtHome(port, out _);
+        player.Send("click btnShop");
+        Assert.Contains("GoldVideoPanel(Clone)/geShuTx = 拥有:0个", player.Show());
+        player.Send("click btnOpenBX");
+        Assert.DoesNotContain("WindRoot/GoldBoxPanel", player.ExpectShown("请先看视频获取宝箱。", 5));
+        Assert.DoesNotContain("[Exception]", player.Output);
+    }
+
+    [Fact]
+    public void VideoLoadsThenShowsAndEarnsAKey()
+    {
+        int port = GameProcess.FreePort();
+        using var server = GameProcess.Server(port);
+        using var player = HomeTests.AtHome(port, out _);
+        player.Send("click btnShop");
+        player.Send("click btnVideo");
+        Assert.DoesNotContain("WindRoot/GetBaoXiangPanel", player.ExpectShown("视频尝试重新刷新下载...", 5));
+
+        player.Send("click btnVideo");
+        player.Send("wait 2");
+        string shown = player.Show();
+        Assert.Contains("GetBaoXiangPanel", shown);
+        Assert.Contains("geShuTx = 拥有:1个", shown);
+        player.Send("wait 1.5");
+        Assert.DoesNotContain("WindRoot/GetBaoXiangPanel", player.Show());
+        Assert.Equal(1, Count(server, "10001 -> 2/6"));
+        Assert.DoesNotContain("[Exception]", player.Output);
+    }
+
+    [Fact]
+    public void KeysOpenBoxesForGold()
+    {
+        int port = GameProcess.FreePort();
+        using var server = GameProcess.Server(port);
+        using var player = HomeTests.AtHome(port, out _);
+        player.Send("click btnShop");
+        // A key a video; the box-claim panel must close before the next one asks.
+        for (int i = 0; i < 4; i++)
+        {
+            player.Send("click btnVideo");
+            player.Send("click btnVideo");
+            player.Send("wait 3.1");
+        }
+        player.ExpectShown("拥有:4个", 20);
+
+        player.Send("click btnOpenBX");
+        player.Send("click btnOpen");
+        player.Send("click btnOpen");
+        player.Send("wait 1.5");
+        string shown = player.Show();
+        int gold = int.Parse(Regex.Match(shown, @"GoldShowPanel\(Clone\)/showTx = \+(\d+)\n").Groups[1].Value);
+        Assert.InRange(gold, 10, 100);
+        Assert.Contains("GoldBoxPanel(Clone)/geshuTx = 拥有:3个", shown);
+        Assert.Equal(1, Count(server, "-> 2/4"));
+
+        player.Send("wait 2.5");
+        Assert.DoesNotContain("WindRoot/GoldShowPanel", player.Show());
+        player.Send("click btnUser");
+        Assert.Contains("UserCenterPanel(Clone)/goldTx = " + gold + "\n", player.Show());
+
+        // Past its 3 s lock btnOpen works again; btnAllOpen spends the rest in one request.
+        player.Send("click btnOpen");
+        player.Send("wait 1");
+        Assert.Contains("geshuTx = 拥有:2个", player.Show());
+        player.Send("click btnAllOpen");
+        player.Send("wait 1");
+        Assert.Contains("geshuTx = 拥有:0个", player.Show());
+        Assert.Equal(3, Count(server, "-> 2/4"));
+        Assert.DoesNotContain("[Exception]", player.Output);
+    }
+}

@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Dto = Protocol.Dto.AccountDto.UserLoginDataDto;
+
+/// <summary>
+/// Issue 2: the rules the start rests on (ResManager, JsonDataManager's first-run copy); issue 3:
+/// AccountHandler's subcodes.
+/// </summary>
+[Collection("Game")]
+public class StartRulesTests
+{
+    private static ResManager Res
+    {
+        get { return Singleton<ResManager>.Instance; }
+    }
+
+    public StartRulesTests(GameFixture game)
+    {
+    }
+
+    // A placeholder bundle: one asset a line.
+    private static string Bundle(params string[] assets)
+    {
+        string path = Path.Combine(Path.GetTempPath(), "gomoku-ab-" + Guid.NewGuid().ToString("N"));
+        File.WriteAllLines(path, assets);
+        return path;
+    }
+
+    private static void Run(int frames)
+    {
+        for (int i = 0; i < frames; i++)
+            EngineHost.Frame(0.02f);
+    }
+
+    [Fact]
+    public void LoadSharesTheOpenBundleAndTheLastReleaseUnloadsIt()
+    {
+        string path = Bundle("a", "b");
+        GameObject a = Res.ResLoadTforAsset<GameObject>("a", path, false);
+        File.Delete(path);
+        GameObject b = Res.ResLoadTforAsset<GameObject>("b", path, false);
+        Assert.Equal("a", a.name);
+        Assert.Equal("b", b.name);
+        Assert.Null(Res.ResLoadTforAsset<GameObject>("c", path, false));
+        Assert.Null(Res.ResLoadTforAsset<GameObject>("a", path + "-none", false));
+
+        Assert.True(Res.ReleaseUnInsAsset(path, a));
+        Assert.False(Res.ReleaseUnInsAsset(path, a));
+        Assert.True(b != null);
+        Assert.True(Res.ReleaseUnInsAsset(path, b));
+        Assert.True(b == null);
+        Assert.Null(Res.ResLoadTforAsset<GameObject>("a", path, false));
+    }
+
+    [Fact]
+    public void AsyncLoadsCallBackAFrameLaterAndCountTheirReferences()
+    {
+        string path = Bundle("a", "b");
+        var assets = new List<UnityEngine.Object>();
+        OnLoadFinishforUnInsAssetCallback onAsset = (o, p1, p2, p3) => assets.Add(o);
+        Res.AsyncResLoadUnInsAsset("a", path, false, onAsset);
+        Assert.Empty(assets);
+        Run(2);
+        File.Delete(path);
+        Res.AsyncResLoadUnInsAsset("b", path, false, onAsset);
+        Res.AsyncResLoadUnInsAsset("c", path, false, onAsset);
+        Res.AsyncResLoadUnInsAsset("a", path + "-none", false, onAsset);
+        Run(2);
+        Assert.Equal(new[] { "a", "b" }, assets.ConvertAll(o => o.name));
+        Assert.True(Res.ReleaseUnInsAsset(path, assets[0]));
+        Assert.True(assets[1] != null);
+        Assert.True(Res.ReleaseUnInsAsset(path, assets[1]));
+        Assert.True(assets[1] == null);
+
+        string insPath = Bundle("p");
+        Transform parent = new GameObject("parent").transform;
+        var made = new List<GameObject>();
+        OnLoadFinishforInsGameObjAssetCallBack onMade = (o, p1, p2, p3) => made.Add(o);
+        Res.AsyncResLoadInstanceGameObjct("p", insPath, false, parent, onMade);
+        Assert.Empty(made);
+        Run(2);
+        File.Delete(insPath);
+        Res.AsyncResLoadInstanceGameObjct("p", insPath, false, parent, onMade);
+        Res.AsyncResLoadInstanceGameObjct("q", insPath, false, parent, onMade);
+        Res.AsyncResLoadInstanceGameObjct("p", insPath + "-none", false, parent, onMade);
+        Run(2);
+        Assert.Equal(2, made.Count);
+        Assert.NotSame(made[0], made[1]);
+        Assert.All(made, o => Assert.Same(parent, o.transform.parent));
+        Assert.True(Res.ReleaseInsGameObject(insPath, made[0]));
+        Assert.True(Res.ReleaseInsGameObject(insPath, made[1]));
+        Res.AsyncResLoadInstanceGameObjct("p", insPath, false, parent, onMade);
+        Run(2);
+        Assert.Equal(2, made.Count);
+        Assert.Equal(0, parent.childCount);
+        UnityEngine.Object.Destroy(parent.gameObject);
+        Run(1);
+    }
+
+    [Fact]
+    public void FirstRunCopyIsMadeBeforeTheFirstYieldThenCallsBack()
+    {
+        string copy = Path.Combine(Application.persistentDataPath, "copy-" + Guid.NewGuid().ToString("N"));
+        bool called = false;
+        MonoSingleton<AudioManager>.Instance.StartCoroutine(JsonDataManager.ConfigJsonData("AllMsgData.json", Path.GetFileName(copy), () => called = true));
+        Assert.True(File.Exists(copy));
+        Assert.False(called);
+        Run(1);
+        Assert.True(called);
+        Assert.Equal(9300, JsonDataManager.ReadData<AllMsgData>(copy).ServerPort);
+        Assert.Null(JsonDataManager.ReadData<AllMsgData>(copy + "-none"));
+    }
+
+    [Fact]
+    public void AccountSubcodesReachTheirCallbacks()
+    {
+        var created = AccountHandler.createUserCallBack;
+        var verified = AccountHandler.verifyAccountCallBack;
+        var online = AccountHandler.accountIsOnlineCallBack;
+        var handler = new AccountHandler();
+        var seen = new List<object>();
+        try
+        {
+            AccountHandler.createUserCallBack = null;
+            AccountHandler.verifyAccountCallBack = null;
+            AccountHandler.accountIsOnlineCallBack = null;
+            for (int sub = 1; sub <= 4; sub++)
+                handler.OnReceive(sub, null);
+            AccountHandler.createUserCallBack = v => seen.Add(v);
+            AccountHandler.verifyAccountCallBack = ok => seen.Add(ok);
+            AccountHandler.accountIsOnlineCallBack = () => seen.Add("online");
+            var dto = new Dto("10001", "123456");
+            handler.OnReceive(AccountSubCode.SET_USER_COUNT_MSG_SC_ID, dto);
+            handler.OnReceive(AccountSubCode.GET_USERNAME_SUCCESS, null);
+            handler.OnReceive(AccountSubCode.GET_USERNAME_FAIL, null);
+            handler.OnReceive(AccountSubCode.GET_ISONLINE, null);
+            handler.OnReceive(9, dto);
+            Assert.Equal(new object[] { dto, true, false, "online" }, seen);
+        }
+        finally
+        {
+            AccountHandler.createUserCallBack = created;
+            AccountHandler.verifyAccountCallBack = verified;
+            AccountHandler.accountIsOnlineCallBack = online;
+        }
+    }
+}
