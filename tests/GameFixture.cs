@@ -29,6 +29,8 @@ public sealed class GameFixture : IDisposable
         Application.persistentDataPath = DataDir;
         MonoSingleton<AudioManager>.Instance.Init();
         Singleton<ResManager>.Instance.Init(MonoSingleton<AudioManager>.Instance);
+        // The game's connect waits 1 s on the thread pool, which the parallel tests keep busy.
+        System.Threading.ThreadPool.SetMinThreads(32, 32);
         MonoSingleton<NetMsgCenter>.Instance.Init();
         server = listener.AcceptTcpClient();
         Server = server.GetStream();

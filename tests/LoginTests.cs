@@ -53,29 +53,34 @@ public class LoginTests
     {
         int port = GameProcess.FreePort();
         using var server = GameProcess.Server(port);
-        string first;
-        string password;
-        using (var creator = LoggedIn(port, out first))
+        string first, dir;
+        using (LoggedIn(port, out first))
         {
-            password = (string)GameProcess.ReadJson(first, "UserData.json")["Password"];
         }
-        string dir = GameProcess.NewDataDir(port);
+        string password = (string)GameProcess.ReadJson(first, "UserData.json")["Password"];
+        // Another player's saved account (10002): typing 10001's pair logs in as 10001.
+        using (LoggedIn(port, out dir))
+        {
+        }
+        string saved = File.ReadAllText(Path.Combine(dir, "UserData.json"));
         using var player = GameProcess.Player(dir);
         player.Send("wait 4");
+        player.Send("click toggle");
         player.Send("type nameInput 10001");
-        player.Send("type passwordInput 000000" == password ? "111111" : "000000");
+        player.Send("type passwordInput " + (password == "000000" ? "111111" : "000000"));
         int mark = player.Mark();
         player.Send("click btnStart");
         player.Expect("登录失败...", 30, mark);
         player.Send("wait 1");
-        Assert.Equal("", (string)GameProcess.ReadJson(dir, "UserData.json")["UserName"]);
+        Assert.Equal(saved, File.ReadAllText(Path.Combine(dir, "UserData.json")));
 
         player.Send("type passwordInput " + password);
         player.Send("click btnStart");
         player.Expect("UserID:10001", 30, mark);
-        player.Send("wait 2");
-        Assert.Contains("WZQHomePanel", player.Show());
-        Assert.Equal(password, (string)GameProcess.ReadJson(dir, "UserData.json")["Password"]);
+        player.ExpectShown("WZQHomePanel");
+        var now = GameProcess.ReadJson(dir, "UserData.json");
+        Assert.Equal("10001", (string)now["UserName"]);
+        Assert.Equal(password, (string)now["Password"]);
     }
 
     [Fact]
