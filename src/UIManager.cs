@@ -9,10 +9,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class UIManager : Singleton<UIManager>
 {
-    private RectTransform uiRoot;
     private RectTransform windRoot;
-    private EventSystem uiEvent;
-    private Camera uiCamera;
 
     //已打开的窗口
     private Dictionary<string, Window> allWindowDic = new Dictionary<string, Window>();
@@ -24,12 +21,12 @@ public class UIManager : Singleton<UIManager>
         get { return PathEditor.abStremingPath + "/GameRes/ui"; }
     }
 
+    /// <summary>
+    /// Panels go under windRoot; the other roots are not needed here.
+    /// </summary>
     public void Init(RectTransform uiRoot, RectTransform windRoot, EventSystem ev, Camera cam)
     {
-        this.uiRoot = uiRoot;
         this.windRoot = windRoot;
-        uiEvent = ev;
-        uiCamera = cam;
     }
 
     /// <summary>
