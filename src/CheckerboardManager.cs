@@ -2,18 +2,19 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 棋盘逻辑: 15 x 15 points, point (i, j) at world (-1.4 + 0.2i, -1.4 + 0.2j, 0).
+/// Board logic: 15 x 15 points, point (i, j) at world (-1.5 + 0.2i, -1.5 + 0.2j, 0), from -1.5 to 1.3.
+/// No point has x or y equal to -1 or lies at the origin, which PlayerManager and WQZControl take for no point.
 /// </summary>
 public class CheckerboardManager : Singleton<CheckerboardManager>
 {
     private const int lineCount = 15;//每行的点数
-    private const float startPos = -1.4f;//第一个点的坐标
+    private const float startPos = -1.5f;//第一个点的坐标
     private const float step = 0.2f;//点的间距
 
     private Checkerboard checkerboard;
-    private List<Vector3> downOrderList = new List<Vector3>();//落子顺序,悔棋用
+    private List<Vector3> downOrderList = new List<Vector3>();//落子顺序，悔棋用
 
-    //四个方向: 横, 竖, 两条斜线
+    //四个方向：横、竖、两条斜线
     private static readonly int[,] dirs = { { 1, 0 }, { 0, 1 }, { 1, 1 }, { 1, -1 } };
 
     public void Init() {
@@ -44,7 +45,7 @@ public class CheckerboardManager : Singleton<CheckerboardManager>
     }
 
     /// <summary>
-    /// 计算落子的位置: the nearest point, or (-1,-1,0) more than half a step outside the board.
+    /// The point to place a stone on: the nearest point, or (-1,-1,0) more than half a step outside the board.
     /// </summary>
     public Vector3 ComputeDownChessPiecesPos(Vector3 pos) {
         int i = GetIndex(pos.x);
@@ -80,7 +81,7 @@ public class CheckerboardManager : Singleton<CheckerboardManager>
     }
 
     /// <summary>
-    /// 悔棋: removes the last recorded stone.
+    /// Undo: removes the last recorded stone.
     /// </summary>
     public void ReturnChess() {
         if (downOrderList.Count == 0) {
@@ -97,7 +98,7 @@ public class CheckerboardManager : Singleton<CheckerboardManager>
     }
 
     /// <summary>
-    /// 检查是否五子连珠. With isJinshow, black wins only with exactly five.
+    /// Five in a row through pos wins. With isJinshow, black wins only with exactly five.
     /// </summary>
     public bool CheckPlayerChessIsWin(Vector3 pos, ChessPiecesType type, bool isJinshow) {
         int i = GetIndex(pos.x);

@@ -49,9 +49,10 @@ public class WZQFightWindow : Window
         isFirstTownDown = true;
         isShowTime = false;
         isClock = false;
+        Singleton<PlayerManager>.Instance.Init();
     }
 
-    //0 我执黑先手, 1 执白后手; 悔棋后也会再次触发
+    //0 我执黑先手，1 执白后手；悔棋后也会再次触发
     private void OnPlayTownDown(int index)
     {
         if (isFirstTownDown)
@@ -227,7 +228,7 @@ public class WZQFightWindow : Window
         panel.chatTx.text = msg;
     }
 
-    //获胜颜色: 1 黑, 2 白, 0 和棋; 新的用户数据已先到达
+    //获胜颜色：1 黑，2 白，0 和棋；新的用户数据已先到达
     private void OnGameOverCallBack(int color)
     {
         int myColor = WQZData.Instance.GetBoolIsBlack() ? (int)ChessPiecesType.Black : (int)ChessPiecesType.White;
@@ -254,7 +255,7 @@ public class WZQFightWindow : Window
     {
         isClock = false;
         WQZControl.Instance.SetIsFight();
-        AccountDto.UserDataDto data = WQZUserCenter.Instance.GetUserData();
+        UserDataDto data = WQZUserCenter.Instance.GetUserData();
         panel.uiWinPanel.SetActive(true);
         panel.over_txBiaoYu.text = biaoYu;
         panel.over_txScord.text = data.scord.ToString();

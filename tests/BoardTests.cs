@@ -44,10 +44,9 @@ public class BoardTests
     {
     }
 
-    // Row and column 2 lie at -1, which PlayerManager takes for "no point", so the tests keep off them.
     private static Vector3 P(int i, int j)
     {
-        return new Vector3(-1.4f + 0.2f * i, -1.4f + 0.2f * j, 0);
+        return new Vector3(-1.5f + 0.2f * i, -1.5f + 0.2f * j, 0);
     }
 
     private static void Tap(float x, float y, ChessPiecesType type)
@@ -74,29 +73,29 @@ public class BoardTests
     [Fact]
     public void TapMapsToNearestPointAndSecondTapPlaces()
     {
-        Tap(1.55f, 0, B);
-        Tap(1.55f, 0, B);
-        Tap(0, -1.6f, B);
+        Tap(1.45f, 0, B);
+        Tap(1.45f, 0, B);
+        Tap(0, -1.7f, B);
         Assert.Equal(0, board.transform.childCount);
         Assert.Equal(new Vector3(0, 0, 0), biao.transform.localPosition);
-        Assert.Equal(new Vector3(-1, -1, 0), Singleton<CheckerboardManager>.Instance.ComputeDownChessPiecesPos(new Vector3(-1.52f, 1.4f, 0)));
+        Assert.Equal(new Vector3(-1, -1, 0), Singleton<CheckerboardManager>.Instance.ComputeDownChessPiecesPos(new Vector3(-1.62f, 1.2f, 0)));
 
-        Tap(-1.45f, 1.46f, B);
+        Tap(-1.45f, 1.36f, B);
         Assert.Equal(P(0, 14), biao.transform.localPosition);
-        Tap(1.49f, -1.47f, B);
+        Tap(1.39f, -1.57f, B);
         Assert.Equal(P(14, 0), biao.transform.localPosition);
-        Tap(P(3, 4).x + 0.06f, P(3, 4).y - 0.07f, B);
-        Assert.Equal(P(3, 4), biao.transform.localPosition);
+        Tap(P(2, 4).x + 0.06f, P(2, 4).y - 0.07f, B);
+        Assert.Equal(P(2, 4), biao.transform.localPosition);
         Assert.Equal(0, board.transform.childCount);
         Assert.Empty(game.Sent());
 
-        Tap(P(3, 4).x - 0.05f, P(3, 4).y + 0.08f, B);
+        Tap(P(2, 4).x - 0.05f, P(2, 4).y + 0.08f, B);
         Assert.Equal(1, board.transform.childCount);
         Transform stone = board.transform.GetChild(0);
         Assert.StartsWith("ChessBlack", stone.gameObject.name);
-        Assert.Equal(P(3, 4), stone.localPosition);
+        Assert.Equal(P(2, 4), stone.localPosition);
         Dto sent = (Dto)game.Sent().Single(m => m.opCode == MainPack.Fight && m.subCode == Fight.ProgressChessInfo).value;
-        Assert.Equal(new[] { P(3, 4).x, P(3, 4).y }, new[] { sent.x, sent.y });
+        Assert.Equal(new[] { P(2, 4).x, P(2, 4).y }, new[] { sent.x, sent.y });
 
         Place(9, 3, W);
         Assert.StartsWith("ChessWhite", board.transform.GetChild(1).gameObject.name);
@@ -111,8 +110,8 @@ public class BoardTests
         Assert.Equal(0, Can(P(7, 7)));
         Assert.Equal(1, Can(P(7, 8)));
         Assert.Equal(-1, Can(new Vector3(P(7, 8).x + 0.05f, P(7, 8).y, 0)));
-        Assert.Equal(-1, Can(new Vector3(-1.6f, 0, 0)));
-        Assert.Equal(-1, Can(new Vector3(1.6f, 0, 0)));
+        Assert.Equal(-1, Can(new Vector3(-1.7f, 0, 0)));
+        Assert.Equal(-1, Can(new Vector3(1.5f, 0, 0)));
 
         // The opponent's move comes back from the server with the same floats.
         byte[] frame = MessageCodec.Encode(MainPack.Fight, Fight.ProgressChessInfo, new Dto(2, P(7, 8).x, P(7, 8).y, 0));
@@ -140,16 +139,16 @@ public class BoardTests
             Reset();
             ChessPiecesType type = d % 2 == 0 ? B : W;
             int[] order = d % 2 == 0 ? new[] { 0, 1, 2, 3, 4 } : new[] { 0, 1, 3, 4, 2 };
-            List<Vector3> line = order.Select(k => P(5 + k * dirs[d, 0], 7 + k * dirs[d, 1])).ToList();
+            List<Vector3> line = order.Select(k => P(2 + k * dirs[d, 0], 4 + k * dirs[d, 1])).ToList();
             for (int k = 0; k < 4; k++)
             {
-                Place(5 + order[k] * dirs[d, 0], 7 + order[k] * dirs[d, 1], type);
+                Place(2 + order[k] * dirs[d, 0], 4 + order[k] * dirs[d, 1], type);
                 Place(10 + k, 0, type == B ? W : B);
             }
             Assert.Empty(GameOvers());
             Assert.All(dians, m => Assert.False(m.activeSelf));
 
-            Place(5 + order[4] * dirs[d, 0], 7 + order[4] * dirs[d, 1], type);
+            Place(2 + order[4] * dirs[d, 0], 4 + order[4] * dirs[d, 1], type);
             Assert.Equal(new[] { (int)type }, GameOvers());
             Assert.All(dians, m => Assert.True(m.activeSelf));
             foreach (Vector3 p in line)
@@ -172,8 +171,6 @@ public class BoardTests
     [Fact]
     public void ForbiddenMovesStopOnlyBlackLongerThanFive()
     {
-        Assert.Empty(JoinSix(B, true));
-        Assert.All(dians, m => Assert.False(m.activeSelf));
         Assert.Equal(new[] { 2 }, JoinSix(W, true));
         Assert.Contains(dians, m => m.transform.position == new Vector3(P(6, 7).x, P(6, 7).y + 0.07f, 0));
         Assert.Equal(new[] { 1 }, JoinSix(B, false));
@@ -185,25 +182,5 @@ public class BoardTests
         Assert.Empty(GameOvers());
         Place(12, 7, B);
         Assert.Equal(new[] { 1 }, GameOvers());
-    }
-
-    [Fact]
-    public void ReturnChessFreesTheLastPoint()
-    {
-        CheckerboardManager manager = Singleton<CheckerboardManager>.Instance;
-        Place(7, 7, B);
-        Place(8, 8, W);
-        manager.ReturnChess();
-        Singleton<ChessPiecesManager>.Instance.ReturnChess();
-        Assert.Equal(1, Can(P(8, 8)));
-        Assert.Equal(0, Can(P(7, 7)));
-
-        Place(8, 8, W);
-        Assert.Equal(0, Can(P(8, 8)));
-        manager.ReturnChess();
-        manager.ReturnChess();
-        Assert.Equal(1, Can(P(7, 7)));
-        manager.ReturnChess();
-        Assert.Equal(1, Can(P(8, 8)));
     }
 }

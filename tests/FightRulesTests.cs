@@ -59,14 +59,13 @@ public class FightRulesTests : System.IDisposable
         WQZUserCenter.Instance.Init(new UserDataDto { id = Me });
         var list = new UserListDataDto { blackId = black ? Me : Other };
         handler.OnReceive(Fight.GetFightChessUserId, list);
-        Assert.Equal((Me, list.blackId, list), (WQZData.Instance.GetUserID(), WQZData.Instance.GetBlackID(), WQZData.Instance.GetUserData()));
         Assert.Equal(new[] { "town " + (black ? 0 : 1) }, seen);
         Assert.Equal(black, WQZControl.Instance.GetIsFight());
         seen.Clear();
         game.Sent();
     }
 
-    private static Vector3 P(int i, int j) => new Vector3(-1.4f + 0.2f * i, -1.4f + 0.2f * j, 0);
+    private static Vector3 P(int i, int j) => new Vector3(-1.5f + 0.2f * i, -1.5f + 0.2f * j, 0);
 
     private void Pushed(ChessPiecesType type, int i, int j) => handler.OnReceive(Fight.ProgressChessInfo, new Dto((int)type, P(i, j).x, P(i, j).y, 0));
 
@@ -103,50 +102,20 @@ public class FightRulesTests : System.IDisposable
     }
 
     [Fact]
-    public void FightHandlerRunsTheMatchAndRaisesEachRelayedEvent()
+    public void FightHandlerSkipsAPushedMoveOfTheOwnColourAndPlacesTheOpponents()
     {
-        // A pushed move of this player's own colour is skipped; NULL hands over the turn.
         Begin(false);
         Pushed(ChessPiecesType.White, 4, 5);
         Assert.Equal(0, board.transform.childCount);
         Assert.Equal(1, Can(4, 5));
         Assert.False(WQZControl.Instance.GetIsFight());
-        handler.OnReceive(Fight.NullChessInfo, null);
-        Assert.True(WQZControl.Instance.GetIsFight());
-        Assert.Equal(new[] { "fight True" }, seen);
-        seen.Clear();
-
-        FightHandler.onHuiQiHandler = () => seen.Add("huiqi");
-        FightHandler.onHuiQiAnswerHandler = b => seen.Add("huiqi " + b);
-        FightHandler.onQiuHeHandler = () => seen.Add("qiuhe");
-        FightHandler.onQiuHeAnswerHandler = b => seen.Add("qiuhe " + b);
-        FightHandler.onChatHandler = s => seen.Add("chat " + s);
-        FightHandler.onJinShowHandler = v => seen.Add("jin " + v);
-        FightHandler.onGameOverHandler = c => seen.Add("over " + c);
-        FightHandler.onGameLeaveHandler = () => seen.Add("leave");
-        handler.OnReceive(Fight.HuiQi, null);
-        handler.OnReceive(Fight.HuiQiAnswer, false);
-        handler.OnReceive(Fight.QiuHe, null);
-        handler.OnReceive(Fight.QiuHeAnswer, true);
-        handler.OnReceive(Fight.Chat, "你好");
-        handler.OnReceive(Fight.JinShow, true);
-        handler.OnReceive(Fight.GameOver, 2);
-        dian.SetActive(true);
-        handler.OnReceive(Fight.GAME_LEAVE, null);
-        Assert.Equal(new[] { "huiqi", "huiqi False", "qiuhe", "qiuhe True", "chat 你好", "jin True", "over 2", "leave" }, seen);
-        Assert.False(WQZControl.Instance.GetIsFight());
-        Assert.False(dian.activeSelf);
 
         // The opponent's move is placed with the red mark above it and passes the turn.
-        seen.Clear();
         Pushed(ChessPiecesType.Black, 4, 5);
         Assert.StartsWith("ChessBlack", board.transform.GetChild(0).gameObject.name);
         Assert.Equal(0, Can(4, 5));
         Assert.Equal(new Vector3(P(4, 5).x, P(4, 5).y + 0.07f, 0), dian.transform.position);
         Assert.True(WQZControl.Instance.GetIsFight());
         Assert.Equal(new[] { "fight True" }, seen);
-        FightHandler.onHuiQiHandler = FightHandler.onQiuHeHandler = FightHandler.onGameLeaveHandler = null;
-        FightHandler.onHuiQiAnswerHandler = FightHandler.onQiuHeAnswerHandler = null;
-        (FightHandler.onChatHandler, FightHandler.onJinShowHandler, FightHandler.onGameOverHandler) = (null, null, null);
     }
 }

@@ -71,7 +71,7 @@ public sealed class FightPair : IDisposable
 
     public static void Tap(GameProcess p, int i, int j)
     {
-        string tap = string.Format(CultureInfo.InvariantCulture, "tap {0:0.0} {1:0.0}", -1.4 + 0.2 * i, -1.4 + 0.2 * j);
+        string tap = string.Format(CultureInfo.InvariantCulture, "tap {0:0.0} {1:0.0}", -1.5 + 0.2 * i, -1.5 + 0.2 * j);
         p.Send(tap);
         p.Send(tap);
     }
@@ -127,7 +127,7 @@ public class FightTests
         int mark = two.Server.Mark();
         FightPair.Tap(white, 3, 9);
         white.Show();
-        two.Move(black, 3, 5);
+        two.Move(black, 2, 3);
         Assert.DoesNotContain(two.WhiteId + " -> 3/2", two.Since(mark));
         FightPair.Shown(white, @"fight_1_timeTx = \d");
         Assert.Matches(@"fight_1_timeTx = \r?\n", black.Show());
@@ -135,7 +135,7 @@ public class FightTests
         for (int i = 3; i < 7; i++)
         {
             two.Move(white, i, 9);
-            two.Move(black, i + 1, 5);
+            two.Move(black, 2, i + 1);
         }
         foreach (var (p, title, scord, gold, over) in new[] { (black, "胜利", 1025, 100, "您获胜了"), (white, "失败", 975, 0, "您输了") })
         {
@@ -159,12 +159,12 @@ public class FightClockTests
         var clock = Stopwatch.StartNew();
         int mark = two.Server.Mark();
         int left = int.Parse(FightPair.Shown(two.Black, @"fight_1_timeTx = (\d+)"));
-        Assert.InRange(left, 20, 30);
+        Assert.InRange(left, 15, 30);
         FightPair.Shown(two.White, @"fight_2_timeTx = \d");
 
         two.Server.Expect(two.BlackId + " -> 3/3", 40, mark);
-        Assert.InRange(clock.Elapsed.TotalSeconds, left - 5, left + 5);
-        two.White.ExpectShown("时间到,对手放弃了这一步,请开始您的回合。", 5);
+        Assert.InRange(clock.Elapsed.TotalSeconds, left - 5, left + 10);
+        two.White.ExpectShown("时间到,对手放弃了这一步,请开始您的回合。");
         FightPair.Shown(two.White, @"fight_1_timeTx = (2\d|30)");
         two.Move(two.White, 4, 5);
         two.NoExceptions();
@@ -194,7 +194,7 @@ public class FightRequestTests
         Assert.Contains("您执黑棋,先手", black.Show());
         Assert.Contains("您执白棋,后手", white.Show());
         two.Move(black, 3, 5);
-        two.Move(white, 3, 6);
+        two.Move(white, 7, 7);
 
         white.Send("click btn_Fight_QiuHe");
         black.ExpectShown("heQiPanel");

@@ -151,6 +151,14 @@ internal static class Program
         Transform uiRoot = manager == null ? null : manager.transform.Find("UIRoot");
         for (int i = 0; uiRoot != null && i < uiRoot.childCount; i++)
             ShowTree(uiRoot.GetChild(i), uiRoot.GetChild(i).gameObject.name);
+        // The board: each shown child of the fight scene's root (stones, marks and the board shown).
+        WQZFightStart fight = UnityEngine.Object.FindObjectOfType<WQZFightStart>();
+        for (int i = 0; fight != null && i < fight.transform.childCount; i++)
+        {
+            Transform t = fight.transform.GetChild(i);
+            if (t.gameObject.activeSelf)
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "[Show] board {0} {1:F2} {2:F2}", t.gameObject.name, t.position.x, t.position.y));
+        }
         Console.WriteLine("[Show] end");
     }
 
