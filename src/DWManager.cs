@@ -117,6 +117,7 @@ public class DWManager {
             for (int i = 0; i < allSprite.Count; i++) {
                 Singleton<ResManager>.Instance.ReleaseUnInsAsset(abPath,allSprite[i]);
             }
+            allSprite.Clear();
         }
     }
 }
