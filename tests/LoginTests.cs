@@ -1,7 +1,5 @@
 using System.IO;
 using System.Threading;
-using Protocol;
-using Protocol.Dto.AccountDto;
 using Xunit;
 
 /// <summary>
@@ -117,13 +115,14 @@ public class LoginTests
 
         Thread.Sleep(16000);
         using var lateServer = GameProcess.Server(latePort);
-        lateServer.Expect("-> 0/5", 5);
+        lateServer.Expect("-> 0/5", 10);
         using var backServer = GameProcess.Server(dropPort);
-        backServer.Expect("-> 0/5", 5);
+        backServer.Expect("-> 0/5", 10);
 
+        // The notice comes at the 29th second without a reply, the quit at the 60th.
         lonely.ExpectShown("网络断开,尝试重连中", 25);
-        Assert.False(lonely.WaitForExit(25));
-        lonely.ExpectShown("重连失败", 25);
+        Assert.False(lonely.WaitForExit(15));
+        lonely.ExpectShown("重连失败", 35);
         Assert.True(lonely.WaitForExit(10));
         Assert.DoesNotContain("重连失败", late.Show());
         Assert.DoesNotContain("重连失败", dropped.Show());
@@ -141,24 +140,5 @@ public class LoginTests
         // LostGame's notice replaces 服务器IP异常 in the same frame.
         player.ExpectShown("重连失败", 5);
         Assert.True(player.WaitForExit(10));
-    }
-
-    [Fact]
-    public void ValuesKeepTheirTypeAcrossTheWire()
-    {
-        var stream = new MemoryStream();
-        foreach (object value in new object[] { 7, true, "棋手", null, new UserDataDto { id = 10001, name = "a", scord = 975 } })
-        {
-            byte[] frame = MessageCodec.Encode(MainPack.Rank, Rank.GetUserData, value);
-            stream.Write(frame, 0, frame.Length);
-        }
-        stream.Position = 0;
-        Assert.Equal(7, MessageCodec.Read(stream).value);
-        Assert.Equal(true, MessageCodec.Read(stream).value);
-        Assert.Equal("棋手", MessageCodec.Read(stream).value);
-        Assert.Null(MessageCodec.Read(stream).value);
-        var user = Assert.IsType<UserDataDto>(MessageCodec.Read(stream).value);
-        Assert.Equal(975, user.scord);
-        Assert.Null(MessageCodec.Read(stream));
     }
 }

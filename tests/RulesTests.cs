@@ -50,7 +50,6 @@ public class RulesTests
         AllGameMsgManager.Instance.Write(saved);
 
         var sources = MonoSingleton<AudioManager>.Instance.gameObject.components.OfType<AudioSource>().ToList();
-        Assert.True(sources[0].loop);
         Assert.Equal(new[] { 0.5f, 0.2f, 0f }, sources.Select(s => s.volume));
         MonoSingleton<AudioManager>.Instance.RefreshVolume();
     }

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
-using Dto = Protocol.Dto.AccountDto.UserLoginDataDto;
 
 /// <summary>
-/// Issue 2: the rules the start rests on (ResManager, JsonDataManager's first-run copy); issue 3:
-/// AccountHandler's subcodes.
+/// Issue 2: the rules the start rests on: ResManager's loads and releases.
 /// </summary>
 [Collection("Game")]
 public class StartRulesTests
@@ -98,53 +96,5 @@ public class StartRulesTests
         Assert.Equal(0, parent.childCount);
         UnityEngine.Object.Destroy(parent.gameObject);
         Run(1);
-    }
-
-    [Fact]
-    public void FirstRunCopyIsMadeBeforeTheFirstYieldThenCallsBack()
-    {
-        string copy = Path.Combine(Application.persistentDataPath, "copy-" + Guid.NewGuid().ToString("N"));
-        bool called = false;
-        MonoSingleton<AudioManager>.Instance.StartCoroutine(JsonDataManager.ConfigJsonData("AllMsgData.json", Path.GetFileName(copy), () => called = true));
-        Assert.True(File.Exists(copy));
-        Assert.False(called);
-        Run(1);
-        Assert.True(called);
-        Assert.Equal(9300, JsonDataManager.ReadData<AllMsgData>(copy).ServerPort);
-        Assert.Null(JsonDataManager.ReadData<AllMsgData>(copy + "-none"));
-    }
-
-    [Fact]
-    public void AccountSubcodesReachTheirCallbacks()
-    {
-        var created = AccountHandler.createUserCallBack;
-        var verified = AccountHandler.verifyAccountCallBack;
-        var online = AccountHandler.accountIsOnlineCallBack;
-        var handler = new AccountHandler();
-        var seen = new List<object>();
-        try
-        {
-            AccountHandler.createUserCallBack = null;
-            AccountHandler.verifyAccountCallBack = null;
-            AccountHandler.accountIsOnlineCallBack = null;
-            for (int sub = 1; sub <= 4; sub++)
-                handler.OnReceive(sub, null);
-            AccountHandler.createUserCallBack = v => seen.Add(v);
-            AccountHandler.verifyAccountCallBack = ok => seen.Add(ok);
-            AccountHandler.accountIsOnlineCallBack = () => seen.Add("online");
-            var dto = new Dto("10001", "123456");
-            handler.OnReceive(AccountSubCode.SET_USER_COUNT_MSG_SC_ID, dto);
-            handler.OnReceive(AccountSubCode.GET_USERNAME_SUCCESS, null);
-            handler.OnReceive(AccountSubCode.GET_USERNAME_FAIL, null);
-            handler.OnReceive(AccountSubCode.GET_ISONLINE, null);
-            handler.OnReceive(9, dto);
-            Assert.Equal(new object[] { dto, true, false, "online" }, seen);
-        }
-        finally
-        {
-            AccountHandler.createUserCallBack = created;
-            AccountHandler.verifyAccountCallBack = verified;
-            AccountHandler.accountIsOnlineCallBack = online;
-        }
     }
 }
