@@ -7,10 +7,6 @@ namespace Protocol.Dto.AccountDto
         public string account;
         public string password;
 
-        public UserLoginDataDto()
-        {
-        }
-
         public UserLoginDataDto(string account, string password)
         {
             this.account = account;

@@ -10,10 +10,6 @@ namespace Protocol.Dto.CheckDto
         public float y;
         public float z;
 
-        public CheckDto()
-        {
-        }
-
         public CheckDto(int typeCheck, float x, float y, float z)
         {
             this.typeCheck = typeCheck;

@@ -6,12 +6,9 @@ namespace ByteDance.Union
 {
     internal sealed class DislikeInteractionCallback : AndroidJavaProxy
     {
-        private readonly IDislikeInteractionListener listener;
-
         public DislikeInteractionCallback(IDislikeInteractionListener listener)
             : base("DislikeInteractionCallback")
         {
-            this.listener = listener;
         }
     }
 }

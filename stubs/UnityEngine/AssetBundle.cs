@@ -113,7 +113,7 @@ namespace UnityEngine
                 if (t != null && typeof(Component).IsAssignableFrom(t))
                     return t;
             }
-            return Array.Find(typeof(Object).Assembly.GetTypes(), t => t.Name == name && typeof(Component).IsAssignableFrom(t));
+            return null;
         }
     }
 

@@ -1,7 +1,5 @@
 // Part of the stand-in for the Unity engine: Component and MonoBehaviour with its coroutines.
-using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -29,11 +27,6 @@ namespace UnityEngine
         {
             return go.GetComponent<T>();
         }
-
-        public Component GetComponent(Type type)
-        {
-            return go.GetComponent(type);
-        }
     }
 
     public class MonoBehaviour : Component
@@ -44,12 +37,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return EngineHost.StartCoroutine(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-                routine.done = true;
         }
 
         public void StopAllCoroutines()
@@ -67,7 +54,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal object wait;
         internal int waitFrame;
         internal double resumeAt;

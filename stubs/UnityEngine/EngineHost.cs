@@ -185,33 +185,11 @@ namespace UnityEngine
         }
 
         // Called after go's own active flag changed its activeInHierarchy.
+        // Switched off, its coroutines end in the next Frame.
         internal static void ActiveChanged(GameObject go, bool active)
         {
             if (active)
-            {
                 Awaken(go);
-                return;
-            }
-            List<GameObject> all = new List<GameObject>();
-            Collect(go, all);
-            foreach (GameObject g in all)
-                if (ActiveBelow(g, go))
-                    foreach (Component c in g.components.ToArray())
-                        if (c is MonoBehaviour && ((MonoBehaviour)c).awoken)
-                        {
-                            MonoBehaviour b = (MonoBehaviour)c;
-                            b.StopAllCoroutines();
-                            Send(b, "OnDisable");
-                        }
-        }
-
-        // True when g was active in hierarchy below top before top was switched off.
-        private static bool ActiveBelow(GameObject g, GameObject top)
-        {
-            for (Transform t = g.transform; t.gameObject != top; t = t.parent)
-                if (!t.gameObject.activeSelf)
-                    return false;
-            return true;
         }
 
         private static void Awaken(GameObject go)
@@ -319,8 +297,7 @@ namespace UnityEngine
                 Console.WriteLine("[Error] Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { owner = owner };
-            co.stack.Push(routine);
+            Coroutine co = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(co);
             Step(co);
             return co;
@@ -334,51 +311,34 @@ namespace UnityEngine
                 return time + 1e-4 >= co.resumeAt;
             if (co.wait is AsyncOperation)
                 return ((AsyncOperation)co.wait).isDone;
-            if (co.wait is Coroutine)
-                return ((Coroutine)co.wait).done;
             return true;
         }
 
-        // Runs the coroutine up to its next yield; a yielded IEnumerator runs nested first.
+        // Runs the coroutine up to its next yield.
         private static void Step(Coroutine co)
         {
-            while (true)
+            bool more;
+            try
             {
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    LogException(e);
-                    co.done = true;
-                    return;
-                }
-                if (co.done)
-                    return;
-                if (!more)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0)
-                    {
-                        co.done = true;
-                        return;
-                    }
-                    continue;
-                }
-                if (top.Current is IEnumerator)
-                {
-                    co.stack.Push((IEnumerator)top.Current);
-                    continue;
-                }
-                co.wait = top.Current;
-                co.waitFrame = frameCount;
-                if (co.wait is WaitForSeconds)
-                    co.resumeAt = time + ((WaitForSeconds)co.wait).seconds;
+                more = co.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                LogException(e);
+                co.done = true;
                 return;
             }
+            if (co.done)
+                return;
+            if (!more)
+            {
+                co.done = true;
+                return;
+            }
+            co.wait = co.routine.Current;
+            co.waitFrame = frameCount;
+            if (co.wait is WaitForSeconds)
+                co.resumeAt = time + ((WaitForSeconds)co.wait).seconds;
         }
 
         // Instantiate: a deep copy of the hierarchy; references inside it point to the copies.

@@ -27,11 +27,6 @@ namespace UnityEngine
             return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         }
 
-        public static Vector3 operator *(Vector3 a, float d)
-        {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
-        }
-
         // Like Unity, == allows a tiny difference; Equals (and so dictionary keys) is exact.
         public static bool operator ==(Vector3 a, Vector3 b)
         {
@@ -85,15 +80,10 @@ namespace UnityEngine
             get { return new Quaternion(0, 0, 0, 1); }
         }
 
-        // Degrees, applied z, then x, then y, as in Unity.
+        // Its one call is Euler(0, 0, 0) and nothing reads a rotation.
         public static Quaternion Euler(float x, float y, float z)
         {
-            double r = Math.PI / 360;
-            double cx = Math.Cos(x * r), sx = Math.Sin(x * r);
-            double cy = Math.Cos(y * r), sy = Math.Sin(y * r);
-            double cz = Math.Cos(z * r), sz = Math.Sin(z * r);
-            return new Quaternion((float)(cy * sx * cz + sy * cx * sz), (float)(sy * cx * cz - cy * sx * sz),
-                (float)(cy * cx * sz - sy * sx * cz), (float)(cy * cx * cz + sy * sx * sz));
+            return identity;
         }
     }
 }

@@ -10,11 +10,6 @@ namespace UnityEngine
             Console.WriteLine("[Log] " + message);
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("[Warning] " + message);
-        }
-
         public static void LogError(object message)
         {
             Console.WriteLine("[Error] " + message);
@@ -72,16 +67,12 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 }

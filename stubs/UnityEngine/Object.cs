@@ -73,12 +73,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            Component c = original as Component;
-            GameObject src = c != null ? c.gameObject : (GameObject)original;
-            GameObject copy = EngineHost.Clone(src);
-            if (c == null)
-                return copy;
-            return copy.components[src.components.IndexOf(c)];
+            return EngineHost.Clone((GameObject)original);
         }
 
         public static T FindObjectOfType<T>() where T : Object

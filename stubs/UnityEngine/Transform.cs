@@ -34,11 +34,6 @@ namespace UnityEngine
             get { return children.Count; }
         }
 
-        public void SetParent(Transform p)
-        {
-            SetParent(p, true);
-        }
-
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 world = position;
