@@ -16,7 +16,7 @@ public class AdManager
         }
     }
 
-    //已加载好的视频, null until LoadRewardAd
+    //已加载好的视频，LoadRewardAd 之前为 null
     private RewardVideo rewardVideo;
 
     public void LoadRewardAd()
@@ -42,7 +42,7 @@ public class AdManager
         }
     }
 
-    //看完视频,发放奖励
+    //看完视频，发放奖励
     private void OnRewardCallBack()
     {
         GameStartManager.ShowAD();

@@ -11,7 +11,7 @@ public class AudioManager : MonoSingleton<AudioManager>
     private AudioSource fbxSource;
     private AudioSource btnSource;
 
-    //已加载的音效, each loaded once
+    //已加载的音效，每个只加载一次
     private Dictionary<string, AudioClip> allClipDic = new Dictionary<string, AudioClip>();
 
     private string AudioPath
@@ -33,7 +33,7 @@ public class AudioManager : MonoSingleton<AudioManager>
     }
 
     /// <summary>
-    /// 读取设置的音量 (0–100) and applies it at once.
+    /// Reads the saved volumes (0–100) and applies them at once.
     /// </summary>
     public void RefreshVolume()
     {

@@ -1,5 +1,5 @@
 /// <summary>
-/// 棋子类型; sent on the wire as int, so Black = 1 and White = 2.
+/// The stone colour; sent on the wire as int, so Black = 1 and White = 2.
 /// </summary>
 public enum ChessPiecesType
 {

@@ -6,7 +6,7 @@ public delegate void VerifyAccountHandler(bool isSuccess);
 public delegate void AccountIsOnline();
 public delegate void OnUpdateNameHandler();
 
-//战斗状态的回调: 0 先手(黑棋), 1 后手(白棋)
+//战斗状态的回调：0 先手（黑棋），1 后手（白棋）
 public delegate void OnPlayTownDownHandler(int index);
 public delegate void OnFightValueChangerHandler(bool isFight);
 

@@ -2,9 +2,9 @@ using System;
 
 public class FightHandler : BaseHandler
 {
-    //对方落子, value is a CheckDto
+    //对方落子，value 是 CheckDto
     public static Action<object> sendChessPosHandler;
-    //禁手玩法, value is a bool
+    //禁手玩法，value 是 bool
     public static Action<object> onJinShowHandler;
     //对方请求悔棋
     public static Action onHuiQiHandler;
@@ -13,7 +13,7 @@ public class FightHandler : BaseHandler
     public static Action onQiuHeHandler;
     public static Action<bool> onQiuHeAnswerHandler;
     public static Action<string> onChatHandler;
-    //获胜的颜色, 0 为和棋
+    //获胜的颜色，0 为和棋
     public static Action<int> onGameOverHandler;
     //对方离开
     public static Action onGameLeaveHandler;

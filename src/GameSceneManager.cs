@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 public class GameSceneManager : Singleton<GameSceneManager>
 {
     /// <summary>
-    /// 加载进度 0–100, read by LoadingWindow.
+    /// Loading progress 0–100, read by LoadingWindow.
     /// </summary>
     public static int loadProgressBarNumber = 0;
 

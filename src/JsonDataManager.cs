@@ -7,7 +7,7 @@ using UnityEngine;
 public class JsonDataManager
 {
     /// <summary>
-    /// 首次运行: copies StreamingAssets/str to persistentDataPath/per before the first yield, so
+    /// First run: copies StreamingAssets/str to persistentDataPath/per before the first yield, so
     /// the file exists as soon as the coroutine is started; the callback runs a frame later.
     /// </summary>
     public static IEnumerator ConfigJsonData(string str, string per, Action callback)
@@ -21,7 +21,7 @@ public class JsonDataManager
     }
 
     /// <summary>
-    /// 读取数据; a missing file gives null.
+    /// Reads the data; a missing file gives null.
     /// </summary>
     public static T ReadData<T>(string path)
     {

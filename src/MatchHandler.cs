@@ -17,7 +17,7 @@ public class MatchHandler : BaseHandler
                 }
             case Match.MatchSuccess:
                 {
-                    //匹配成功,进入战斗场景
+                    //匹配成功，进入战斗场景
                     if (onMatchRightHandler != null)
                         onMatchRightHandler();
                     Singleton<GameSceneManager>.Instance.LoadScene("WZQFightScene");

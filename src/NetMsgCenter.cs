@@ -15,7 +15,7 @@ public class NetMsgCenter : MonoSingleton<NetMsgCenter>
     private readonly object lockObj = new object();
     private TcpClient client;
     private NetworkStream stream;
-    //断线标记, set by the reader thread, read on the main thread
+    //断线标记，由读线程设置，在主线程读取
     private bool isLost = false;
 
     private ConcurrentQueue<NetMessage> msgQueue = new ConcurrentQueue<NetMessage>();
@@ -69,7 +69,7 @@ public class NetMsgCenter : MonoSingleton<NetMsgCenter>
     }
 
     /// <summary>
-    /// 发送消息; dropped with a log line when not connected.
+    /// Sends a message; dropped with a log line when not connected.
     /// </summary>
     public void SendMsg(int opCode, int subCode, object value)
     {

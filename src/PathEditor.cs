@@ -3,7 +3,7 @@ using UnityEngine;
 public class PathEditor
 {
     /// <summary>
-    /// 资源包根目录. Read each time, since the host sets the path at start.
+    /// The bundles' root folder. Read each time, since the host sets the path at start.
     /// </summary>
     public static string abStremingPath
     {

@@ -104,7 +104,7 @@ public class UIManager : Singleton<UIManager>
     }
 
     /// <summary>
-    /// 只隐藏,不释放
+    /// 只隐藏，不释放
     /// </summary>
     public void HideWindow(string windowName)
     {
