@@ -60,11 +60,11 @@ public sealed class FightPair : IDisposable
         WhiteId = aBlack ? IdB : IdA;
     }
 
-    // Taps point (i, j) twice and waits until the server relays the move.
+    // Waits for p's turn (its clock shows), taps point (i, j) twice and waits until the server relays the move.
     public void Move(GameProcess p, int i, int j)
     {
         int mark = Server.Mark();
-        p.Send("wait 0.2");
+        Shown(p, @"fight_1_timeTx = \d");
         Tap(p, i, j);
         Server.Expect((p == Black ? BlackId : WhiteId) + " -> 3/2", 10, mark);
     }

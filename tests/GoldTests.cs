@@ -36,9 +36,8 @@ public class GoldTests
 
         player.Send("click btnVideo");
         player.Send("wait 2");
-        string shown = player.Show();
-        Assert.Contains("GetBaoXiangPanel", shown);
-        Assert.Contains("geShuTx = 拥有:1个", shown);
+        Assert.Contains("GetBaoXiangPanel", player.Show());
+        player.ExpectShown("geShuTx = 拥有:1个");
         player.Send("wait 1.5");
         Assert.DoesNotContain("WindRoot/GetBaoXiangPanel", player.Show());
         Assert.Equal(1, Count(server, "10001 -> 2/6"));
@@ -64,25 +63,22 @@ public class GoldTests
         player.Send("click btnOpenBX");
         player.Send("click btnOpen");
         player.Send("click btnOpen");
-        player.Send("wait 1.5");
-        string shown = player.Show();
+        string shown = player.ExpectShown("GoldShowPanel(Clone)/showTx = +");
         int gold = int.Parse(Regex.Match(shown, @"GoldShowPanel\(Clone\)/showTx = \+(\d+)\n").Groups[1].Value);
         Assert.InRange(gold, 10, 100);
         Assert.Contains("GoldBoxPanel(Clone)/geshuTx = 拥有:3个", shown);
         Assert.Equal(1, Count(server, "-> 2/4"));
 
-        player.Send("wait 2.5");
+        player.Send("wait 3.1");
         Assert.DoesNotContain("WindRoot/GoldShowPanel", player.Show());
         player.Send("click btnUser");
         Assert.Contains("UserCenterPanel(Clone)/goldTx = " + gold + "\n", player.Show());
 
         // Past its 3 s lock btnOpen works again; btnAllOpen spends the rest in one request.
         player.Send("click btnOpen");
-        player.Send("wait 1");
-        Assert.Contains("geshuTx = 拥有:2个", player.Show());
+        player.ExpectShown("geshuTx = 拥有:2个");
         player.Send("click btnAllOpen");
-        player.Send("wait 1");
-        Assert.Contains("geshuTx = 拥有:0个", player.Show());
+        player.ExpectShown("geshuTx = 拥有:0个");
         Assert.Equal(3, Count(server, "-> 2/4"));
         Assert.DoesNotContain("[Exception]", player.Output);
     }

@@ -44,10 +44,7 @@ public class HomeTests
         Assert.Contains("UserCenterPanel(Clone)/changObj", player.Show());
         player.Send("type inputName 新名字");
         player.Send("click btnChangeYes");
-        player.Send("wait 1");
-        string shown = player.Show();
-        Assert.Contains("nameTx = 新名字", shown);
-        Assert.DoesNotContain("changObj", shown);
+        Assert.DoesNotContain("changObj", player.ExpectShown("nameTx = 新名字"));
 
         player.Send("click btnChangeName");
         player.Send("type inputName");
@@ -71,10 +68,9 @@ public class HomeTests
         other.Expect("UserID:", 20);
 
         player.Send("click btnPHB");
-        player.Send("wait 1");
         // Equal scores keep the order of registration.
         Assert.Matches(@"countTx = 1\n.*scordTx = 1000\n.*nameTx = 棋手10001\n.*countTx = 2\n.*scordTx = 1000\n.*nameTx = 棋手10002\n",
-            player.Show());
+            player.ExpectShown("countTx = 2"));
         var saved = GameProcess.ReadJson(dir, "RankingListData.json")["rankingUserDatas"];
         Assert.Equal(new[] { "棋手10001", "棋手10002" }, new[] { (string)saved[0]["name"], (string)saved[1]["name"] });
 
@@ -133,10 +129,10 @@ public class HomeTests
         Assert.DoesNotContain("matchObj", player.Show());
         player.Send("click btnRank");
         Assert.Contains("WZQHomePanel(Clone)/matchObj\n", player.Show());
-        server.Expect("10001 -> 1/1", 5);
+        server.Expect("10001 -> 1/1");
         player.Send("click btnMathcingClose");
         Assert.DoesNotContain("matchObj", player.Show());
-        server.Expect("10001 -> 1/2", 5);
+        server.Expect("10001 -> 1/2");
         Assert.DoesNotContain("[Exception]", player.Output);
     }
 }

@@ -26,8 +26,7 @@ public class LoginTests
         string dir;
         using (var player = LoggedIn(port, out dir))
         {
-            player.Send("wait 2");
-            Assert.Contains("WZQHomePanel", player.Show());
+            player.ExpectShown("WZQHomePanel");
             server.Expect("#1 -> 0/1");
             player.Send("quit");
             Assert.True(player.WaitForExit(10));
