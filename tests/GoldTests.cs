@@ -6,11 +6,6 @@ using Xunit;
 /// </summary>
 public class GoldTests
 {
-    private static int Count(GameProcess process, string text)
-    {
-        return Regex.Matches(process.Output, Regex.Escape(text)).Count;
-    }
-
     [Fact]
     public void ShopShowsNoKeysAndWantsAVideoFirst()
     {
@@ -40,7 +35,7 @@ public class GoldTests
         player.ExpectShown("geShuTx = 拥有:1个");
         player.Send("wait 1.5");
         Assert.DoesNotContain("WindRoot/GetBaoXiangPanel", player.Show());
-        Assert.Equal(1, Count(server, "10001 -> 2/6"));
+        Assert.Equal(1, HomeTests.Count(server, "10001 -> 2/6"));
         Assert.DoesNotContain("[Exception]", player.Output);
     }
 
@@ -67,7 +62,7 @@ public class GoldTests
         int gold = int.Parse(Regex.Match(shown, @"GoldShowPanel\(Clone\)/showTx = \+(\d+)\n").Groups[1].Value);
         Assert.InRange(gold, 10, 100);
         Assert.Contains("GoldBoxPanel(Clone)/geshuTx = 拥有:3个", shown);
-        Assert.Equal(1, Count(server, "-> 2/4"));
+        Assert.Equal(1, HomeTests.Count(server, "-> 2/4"));
 
         player.Send("wait 3.1");
         Assert.DoesNotContain("WindRoot/GoldShowPanel", player.Show());
@@ -79,7 +74,7 @@ public class GoldTests
         player.ExpectShown("geshuTx = 拥有:2个");
         player.Send("click btnAllOpen");
         player.ExpectShown("geshuTx = 拥有:0个");
-        Assert.Equal(3, Count(server, "-> 2/4"));
+        Assert.Equal(3, HomeTests.Count(server, "-> 2/4"));
         Assert.DoesNotContain("[Exception]", player.Output);
     }
 }

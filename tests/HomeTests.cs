@@ -14,7 +14,8 @@ public class HomeTests
         return player;
     }
 
-    private static int Count(GameProcess process, string text)
+    /// <summary>How many times text appears in what the process printed.</summary>
+    public static int Count(GameProcess process, string text)
     {
         return Regex.Matches(process.Output, Regex.Escape(text)).Count;
     }
