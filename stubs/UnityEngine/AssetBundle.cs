@@ -13,12 +13,21 @@ namespace UnityEngine
 
         private readonly Dictionary<string, string> assets = new Dictionary<string, string>();
         private readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+        // As in the engine, a file stays open until its bundle is unloaded and cannot be opened again.
+        private static readonly HashSet<string> open = new HashSet<string>();
+        private string path;
 
         public static AssetBundle LoadFromFile(string path)
         {
             if (!File.Exists(path))
                 return null;
-            AssetBundle ab = new AssetBundle { name = Path.GetFileName(path) };
+            path = Path.GetFullPath(path);
+            if (!open.Add(path))
+            {
+                Console.WriteLine("[Error] The AssetBundle '" + path + "' can't be loaded because another AssetBundle with the same files is already loaded.");
+                return null;
+            }
+            AssetBundle ab = new AssetBundle { name = Path.GetFileName(path), path = path };
             foreach (string line in File.ReadAllLines(path))
             {
                 string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -62,6 +71,7 @@ namespace UnityEngine
 
         public void Unload(bool unloadAllLoadedObjects)
         {
+            open.Remove(path);
             if (unloadAllLoadedObjects)
                 foreach (Object obj in loaded.Values)
                     obj.destroyed = true;

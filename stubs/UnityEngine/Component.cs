@@ -39,6 +39,11 @@ namespace UnityEngine
             return EngineHost.StartCoroutine(this, routine);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.done = true;
+        }
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in EngineHost.coroutines)
