@@ -34,8 +34,8 @@ public class ResInstanceObjItem
 {
     public AssetBundle mAssetBundle;
     /// <summary>
-    /// Kept equal to mObjList.Count: every load adds one entry and one count, and every release
-    /// removes one of each.
+    /// Kept equal to mObjList.Count plus the async loads still pending: every load adds one count
+    /// when it starts and one entry when it ends, and every release removes one of each.
     /// </summary>
     public int mABRefCount;
     public List<ObjItem> mObjList;
@@ -75,7 +75,7 @@ public class ResUnInsItem
     public AssetBundle mAssetBundle;
     /// <summary>
     /// When the entry behind the last count is released, the whole bundle is unloaded and its key
-    /// removed.
+    /// removed. A pending async load holds a count, as in ResInstanceObjItem.
     /// </summary>
     public int mABRefCount;
     public List<ObjUnInsItem> mObjList;
@@ -105,7 +105,7 @@ public class ReleaseUnInsItem
 }
 /// <summary>
 /// Bundles are cached by the path ChangePath returns. A bundle is opened once and shared by every
-/// later load from that path, and load and release must be given the same path.
+/// later load from that path, in either cache, and load and release must be given the same path.
 /// </summary>
 public class ResManager : Singleton<ResManager>
 {
@@ -164,7 +164,7 @@ public class ResManager : Singleton<ResManager>
         ResUnInsItem resUnInsItem = new ResUnInsItem();
 
         //从AB里面实例化一个GameObjct
-        resUnInsItem.mAssetBundle = AssetBundle.LoadFromFile(abPath);
+        resUnInsItem.mAssetBundle = allResInsGameObjctDic.ContainsKey(abPath) ? allResInsGameObjctDic[abPath].mAssetBundle : AssetBundle.LoadFromFile(abPath);
         if (resUnInsItem.mAssetBundle == null)
         {
             Debug.LogError("AssetBundle加载为空,请检查路径:" + abPath);
@@ -174,6 +174,8 @@ public class ResManager : Singleton<ResManager>
         if (tempObj == null)
         {
             Debug.LogError("AssetBundle加载出错,请检查对象名:" + objName);
+            if (!allResInsGameObjctDic.ContainsKey(abPath))
+                resUnInsItem.mAssetBundle.Unload(true);
             return null;
         }
         //计数
@@ -214,7 +216,7 @@ public class ResManager : Singleton<ResManager>
         ResUnInsItem resUnInsItem = new ResUnInsItem();
 
         //从AB里面实例化一个GameObjct
-        resUnInsItem.mAssetBundle = AssetBundle.LoadFromFile(abPath);
+        resUnInsItem.mAssetBundle = allResInsGameObjctDic.ContainsKey(abPath) ? allResInsGameObjctDic[abPath].mAssetBundle : AssetBundle.LoadFromFile(abPath);
         if (resUnInsItem.mAssetBundle == null)
         {
             Debug.LogError("AssetBundle加载为空,请检查路径:" + abPath);
@@ -230,10 +232,12 @@ public class ResManager : Singleton<ResManager>
     {
         //从AB里面实例化一个GameObjct
         var request = allResUnInsObjDic[abPath].mAssetBundle.LoadAssetAsync<GameObject>(objName);
+        //计数
+        allResUnInsObjDic[abPath].mABRefCount++;
         yield return request;
         if (request.isDone && request.asset != null)
         {
-            // CallBack runs before the reference is counted and cached.
+            // CallBack runs before the reference is cached.
             CallBack(request.asset, null, null, null);
             Object temp = request.asset as Object;
             if (temp == null)
@@ -241,8 +245,6 @@ public class ResManager : Singleton<ResManager>
                 Debug.LogError("AssetBundle加载出错,请检查对象名:" + objName);
                 yield return null;
             }
-            //计数
-            allResUnInsObjDic[abPath].mABRefCount++;
             //缓存
             ObjUnInsItem obj = new ObjUnInsItem();
             obj.mTObj = temp;
@@ -251,6 +253,10 @@ public class ResManager : Singleton<ResManager>
             Debug.Log("allResUnInsObjDic[abPath].mObjList: " + allResUnInsObjDic[abPath].mObjList.Count);
             Debug.Log(allResUnInsObjDic[abPath].mABRefCount);
         }
+        else
+        {
+            ReleaseUnInsLoad(abPath);
+        }
     }
 
     //如果不存在该AB包
@@ -258,6 +264,11 @@ public class ResManager : Singleton<ResManager>
     {
         //从AB里面实例化一个GameObjct
         var request = resUnIns.mAssetBundle.LoadAssetAsync<GameObject>(objName);
+        // Cached and counted while pending, so other loads share the open bundle and no release
+        // unloads it.
+        resUnIns.mABRefCount++;
+        resUnIns.mObjList = new List<ObjUnInsItem>();
+        allResUnInsObjDic.Add(abPath, resUnIns);
         yield return request;
         if (request.isDone && request.asset != null)
         {
@@ -268,25 +279,40 @@ public class ResManager : Singleton<ResManager>
                 Debug.LogError("AssetBundle加载出错,请检查对象名:" + objName);
                 yield return null;
             }
-            //计数
-            resUnIns.mABRefCount++;
             //缓存
-            resUnIns.mObjList = new List<ObjUnInsItem>();
             ObjUnInsItem obj = new ObjUnInsItem();
             obj.mTObj = temp;
             obj.isLoadNewSceneDestroy = isLoadNewSceneDestroy;
             resUnIns.mObjList.Add(obj);
-            allResUnInsObjDic.Add(abPath, resUnIns);
             Debug.Log("allResUnInsObjDic[abPath].mObjList: " + allResUnInsObjDic[abPath].mObjList.Count);
             Debug.Log(allResUnInsObjDic[abPath].mABRefCount);
+        }
+        else
+        {
+            ReleaseUnInsLoad(abPath);
         }
     }
 
     /// <summary>
-    /// Drops one reference, matched by reference on the asset object. Returns false when the path
+    /// An async load that found nothing gives back its count. The last count unloads the bundle,
+    /// unless the instance cache shares it, and removes its key.
+    /// </summary>
+    private void ReleaseUnInsLoad(string abPath)
+    {
+        if (--allResUnInsObjDic[abPath].mABRefCount > 0)
+            return;
+        if (!allResInsGameObjctDic.ContainsKey(abPath))
+            allResUnInsObjDic[abPath].mAssetBundle.Unload(true);
+        allResUnInsObjDic[abPath].Release();
+        allResUnInsObjDic.Remove(abPath);
+    }
+
+    /// <summary>
+    /// Drops one reference, matched by reference on the asset object (only among the entries
+    /// flagged isLoadNewSceneDestroy when isOnlyLoadNewSceneDestroy). Returns false when the path
     /// is not cached or the object is not listed under it.
     /// </summary>
-    public bool ReleaseUnInsAsset(string abPath, Object obj)
+    public bool ReleaseUnInsAsset(string abPath, Object obj, bool isOnlyLoadNewSceneDestroy = false)
     {
         string objName = "";
         if (obj != null)
@@ -306,7 +332,7 @@ public class ResManager : Singleton<ResManager>
             {
                 foreach (var item in allResUnInsObjDic[abPath].mObjList)
                 {
-                    if (item.mTObj == obj)
+                    if (item.mTObj == obj && (item.isLoadNewSceneDestroy || !isOnlyLoadNewSceneDestroy))
                     {
                         item.Release();
                         allResUnInsObjDic[abPath].mABRefCount--;
@@ -323,14 +349,15 @@ public class ResManager : Singleton<ResManager>
             //否则将整个资源释放
             foreach (var item in allResUnInsObjDic[abPath].mObjList)
             {
-                if (item.mTObj == obj)
+                if (item.mTObj == obj && (item.isLoadNewSceneDestroy || !isOnlyLoadNewSceneDestroy))
                 {
                     item.Release();
                     //引用计数也递减
                     allResUnInsObjDic[abPath].mABRefCount--;
                     allResUnInsObjDic[abPath].mObjList.Remove(item);
                     //AB包资源释放
-                    allResUnInsObjDic[abPath].mAssetBundle.Unload(true);
+                    if (!allResInsGameObjctDic.ContainsKey(abPath))
+                        allResUnInsObjDic[abPath].mAssetBundle.Unload(true);
                     allResUnInsObjDic[abPath].Release();
                     //AB包从资源缓存字段中移除
                     allResUnInsObjDic.Remove(abPath);
@@ -392,7 +419,7 @@ public class ResManager : Singleton<ResManager>
         resInsObjItem = new ResInstanceObjItem();
 
         //从AB里面实例化一个GameObjct
-        resInsObjItem.mAssetBundle = AssetBundle.LoadFromFile(abPath);
+        resInsObjItem.mAssetBundle = allResUnInsObjDic.ContainsKey(abPath) ? allResUnInsObjDic[abPath].mAssetBundle : AssetBundle.LoadFromFile(abPath);
         if (resInsObjItem.mAssetBundle == null)
         {
             Debug.LogError("AssetBundle加载为空,请检查路径:" + abPath);
@@ -404,6 +431,8 @@ public class ResManager : Singleton<ResManager>
         if (tempObj1 == null)
         {
             Debug.LogError("AssetBundle加载出错,请检查对象名:" + objName);
+            if (!allResUnInsObjDic.ContainsKey(abPath))
+                resInsObjItem.mAssetBundle.Unload(true);
             resInsObjItem = null;
             return null;
         }
@@ -460,6 +489,8 @@ public class ResManager : Singleton<ResManager>
             yield break;
         }
         var request = allResInsGameObjctDic[abPath].mAssetBundle.LoadAssetAsync<GameObject>(objName);
+        //计数
+        allResInsGameObjctDic[abPath].mABRefCount++;
         yield return request;
         if (request.isDone)
         {
@@ -469,17 +500,17 @@ public class ResManager : Singleton<ResManager>
             if (tempObj == null)
             {
                 Debug.LogError("AssetBundle加载出错,请检查对象名:" + objName);
+                ReleaseInsLoad(abPath);
                 yield break;
             }
             GameObject obj = GameObject.Instantiate(tempObj);
             if (obj == null)
             {
                 Debug.LogError("AssetBundle加载出错,请检查对象名和对象类型是否为GameObject:" + objName);
+                ReleaseInsLoad(abPath);
                 yield break;
             }
             obj.transform.parent = parentTF;
-            //计数
-            allResInsGameObjctDic[abPath].mABRefCount++;
             //缓存
             ObjItem obj1 = new ObjItem();
             obj1.mObj = obj;
@@ -502,7 +533,7 @@ public class ResManager : Singleton<ResManager>
     {
         ResInstanceObjItem objRes = new ResInstanceObjItem();
         //从AB里面实例化一个GameObjct
-        objRes.mAssetBundle = AssetBundle.LoadFromFile(abPath);
+        objRes.mAssetBundle = allResUnInsObjDic.ContainsKey(abPath) ? allResUnInsObjDic[abPath].mAssetBundle : AssetBundle.LoadFromFile(abPath);
         if (objRes.mAssetBundle == null)
         {
             Debug.LogError("AssetBundle加载为空,请检查路径:" + abPath);
@@ -513,6 +544,10 @@ public class ResManager : Singleton<ResManager>
         objRes.mAssetBundle.LoadAsset<GameObject>(objName);
         //异步
         var request = objRes.mAssetBundle.LoadAssetAsync<GameObject>(objName);
+        // Cached and counted while pending, as in AsyncIELoadUnInsAsset.
+        objRes.mABRefCount++;
+        objRes.mObjList = new List<ObjItem>();
+        allResInsGameObjctDic.Add(abPath, objRes);
         yield return request;
         if (request.isDone)
         {
@@ -521,6 +556,7 @@ public class ResManager : Singleton<ResManager>
             if (tempObj == null)
             {
                 Debug.LogError("AssetBundle加载出错,请检查对象名:" + objName);
+                ReleaseInsLoad(abPath);
                 objRes = null;
                 yield break;
             }
@@ -528,22 +564,32 @@ public class ResManager : Singleton<ResManager>
             if (obj == null)
             {
                 Debug.LogError("AssetBundle加载出错,请检查对象名和对象类型是否为GameObject:" + objName);
+                ReleaseInsLoad(abPath);
                 objRes = null;
                 yield break;
             }
 
             obj.transform.parent = parentTF;
-            //计数
-            objRes.mABRefCount++;
             //缓存
-            objRes.mObjList = new List<ObjItem>();
             ObjItem obj2 = new ObjItem();
             obj2.mObj = obj;
             obj2.isLoadNewSceneDestroy = isLoadNewSceneDestroy;
             objRes.mObjList.Add(obj2);
-            allResInsGameObjctDic.Add(abPath, objRes);
             CallBack(obj, null, null, null);
         }
+    }
+
+    /// <summary>
+    /// As ReleaseUnInsLoad, for the instance cache.
+    /// </summary>
+    private void ReleaseInsLoad(string abPath)
+    {
+        if (--allResInsGameObjctDic[abPath].mABRefCount > 0)
+            return;
+        if (!allResUnInsObjDic.ContainsKey(abPath))
+            allResInsGameObjctDic[abPath].mAssetBundle.Unload(true);
+        allResInsGameObjctDic[abPath].Release();
+        allResInsGameObjctDic.Remove(abPath);
     }
     /// <summary>
     /// Destroys the instance and drops one reference. Destroy takes effect at the end of the frame,
@@ -593,7 +639,8 @@ public class ResManager : Singleton<ResManager>
                     // advances.
                     allResInsGameObjctDic[abPath].mObjList.Clear();
                     //AB包资源释放
-                    allResInsGameObjctDic[abPath].mAssetBundle.Unload(true);
+                    if (!allResUnInsObjDic.ContainsKey(abPath))
+                        allResInsGameObjctDic[abPath].mAssetBundle.Unload(true);
                     allResInsGameObjctDic[abPath].Release();
                     //AB包从资源缓存字段中移除
                     allResInsGameObjctDic.Remove(abPath);
@@ -658,7 +705,7 @@ public class ResManager : Singleton<ResManager>
         foreach (var item in releaseListUnIns)
         {
             // The result is not checked; a failed release only logs.
-            ReleaseUnInsAsset(item.abPath, item.obj);
+            ReleaseUnInsAsset(item.abPath, item.obj, !isAllDestroy);
         }
         //释放临时缓存list
         releaseListUnIns.Clear();

@@ -37,6 +37,8 @@ public class StartRulesTests
     public void LoadSharesTheOpenBundleAndTheLastReleaseUnloadsIt()
     {
         string path = Bundle("a", "b");
+        // A name the bundle lacks leaves the file free for the next load.
+        Assert.Null(Res.ResLoadTforAsset<GameObject>("c", path, false));
         GameObject a = Res.ResLoadTforAsset<GameObject>("a", path, false);
         File.Delete(path);
         GameObject b = Res.ResLoadTforAsset<GameObject>("b", path, false);
@@ -59,6 +61,8 @@ public class StartRulesTests
         string path = Bundle("a", "b");
         var assets = new List<UnityEngine.Object>();
         OnLoadFinishforUnInsAssetCallback onAsset = (o, p1, p2, p3) => assets.Add(o);
+        Res.AsyncResLoadUnInsAsset("c", path, false, onAsset);
+        Run(2);
         Res.AsyncResLoadUnInsAsset("a", path, false, onAsset);
         Assert.Empty(assets);
         Run(2);
@@ -77,6 +81,8 @@ public class StartRulesTests
         Transform parent = new GameObject("parent").transform;
         var made = new List<GameObject>();
         OnLoadFinishforInsGameObjAssetCallBack onMade = (o, p1, p2, p3) => made.Add(o);
+        Res.AsyncResLoadInstanceGameObjct("q", insPath, false, parent, onMade);
+        Run(2);
         Res.AsyncResLoadInstanceGameObjct("p", insPath, false, parent, onMade);
         Assert.Empty(made);
         Run(2);
@@ -96,5 +102,48 @@ public class StartRulesTests
         Assert.Equal(0, parent.childCount);
         UnityEngine.Object.Destroy(parent.gameObject);
         Run(1);
+    }
+
+    [Fact]
+    public void BothCachesAndPendingLoadsShareOneOpenBundle()
+    {
+        string path = Bundle("a");
+        Assert.Null(Res.ResLoadInstanceGameObjct("b", path, false, null));
+        var assets = new List<UnityEngine.Object>();
+        var made = new List<GameObject>();
+        for (int i = 0; i < 2; i++)
+        {
+            Res.AsyncResLoadUnInsAsset("a", path, false, (o, p1, p2, p3) => assets.Add(o));
+            Res.AsyncResLoadInstanceGameObjct("a", path, false, null, (o, p1, p2, p3) => made.Add(o));
+        }
+        GameObject a = Res.ResLoadTforAsset<GameObject>("a", path, false);
+        GameObject only = Res.ResLoadInstanceGameObjct("a", path, false, null);
+        // The last instance goes while loads are pending: the bundle stays for them.
+        Assert.True(Res.ReleaseInsGameObject(path, only));
+        Run(2);
+        Assert.Equal(2, assets.Count);
+        Assert.Equal(2, made.Count);
+        assets.Add(a);
+        foreach (UnityEngine.Object asset in assets)
+            Assert.True(Res.ReleaseUnInsAsset(path, asset));
+        Assert.True(a != null);
+        foreach (GameObject obj in made)
+            Assert.True(Res.ReleaseInsGameObject(path, obj));
+        Assert.True(a == null);
+        Run(1);
+    }
+
+    [Fact]
+    public void SceneReleaseDropsTheSceneReferenceAndKeepsTheGlobalOne()
+    {
+        var res = new ResManager();
+        string path = Bundle("a");
+        GameObject global = res.ResLoadTforAsset<GameObject>("a", path, false);
+        res.ResLoadTforAsset<GameObject>("a", path, true);
+        res.ReleaseAllLoadNewSceneCanDestroyAsset();
+        res.ReleaseAllLoadNewSceneCanDestroyAsset();
+        Assert.True(global != null);
+        Assert.True(res.ReleaseUnInsAsset(path, global));
+        Assert.True(global == null);
     }
 }
