@@ -53,7 +53,7 @@ public class UserDataManager : Singleton<UserDataManager>
             userOfflineDataDto.id = userAllData.id;
             Debug.Log("离线的UserID:"+userAllData.id);
             MonoSingleton<NetMsgCenter>.Instance.SendMsg(NetMsgType.GAME_ROOM,
-                GameRoomProtocol.GameRoomReq.USER_OFFLINE, null);
+                GameRoomProtocol.GameRoomReq.USER_OFFLINE, userOfflineDataDto);
         }
         else {
             Debug.LogError("用户数据为空");

@@ -10,6 +10,13 @@ using Xunit;
 [Collection("Game")]
 public class RulesTests
 {
+    private readonly GameFixture game;
+
+    public RulesTests(GameFixture game)
+    {
+        this.game = game;
+    }
+
     [Fact]
     public void RankBandsChangeAtTheirEdges()
     {
@@ -52,5 +59,15 @@ public class RulesTests
         var sources = MonoSingleton<AudioManager>.Instance.gameObject.components.OfType<AudioSource>().ToList();
         Assert.Equal(new[] { 0.5f, 0.2f, 0f }, sources.Select(s => s.volume));
         MonoSingleton<AudioManager>.Instance.RefreshVolume();
+    }
+
+    [Fact]
+    public void OfflineTellsTheServerWhichUserLeft()
+    {
+        Singleton<UserDataManager>.Instance.SetUserDataDto(new UserDataDto { id = 10001 });
+        game.Sent();
+        Singleton<UserDataManager>.Instance.UserOffline();
+        Protocol.NetMessage sent = Assert.Single(game.Sent());
+        Assert.Equal(10001, Assert.IsType<UserOfflineDataDto>(sent.value).id);
     }
 }
