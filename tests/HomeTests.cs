@@ -31,6 +31,12 @@ public class HomeTests
         foreach (string line in new[] { "nameTx = 棋手10001", "bianHaoTx = 10001", "baoXiangTx = 0",
             "goldTx = 0", "duanWeiTx = 白银棋手", "duanWeiShowTx = 白银棋手", "duanWeiShowScordTx = 1000" })
             Assert.Contains("UserCenterPanel(Clone)/" + line + "\n", shown);
+        // Each closing releases only the rank sprite of its own opening.
+        player.Send("click UserCenterPanel(Clone)/btnClose");
+        player.Send("click btnUser");
+        player.Send("click UserCenterPanel(Clone)/btnClose");
+        Assert.DoesNotContain("WindRoot/UserCenterPanel", player.Show());
+        Assert.DoesNotContain("[Error]", player.Output);
         Assert.DoesNotContain("[Exception]", player.Output);
     }
 
