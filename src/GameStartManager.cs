@@ -26,6 +26,9 @@ public class GameStartManager : MonoSingleton<GameStartManager> {
   public static GameObject chongLianOBJ;
   public Text chonglianTX;
   private static bool isShowAd;
+  // The pending hides, stopped when the panel is shown again.
+  private static Coroutine hideDebugCoroutine;
+  private static Coroutine chongLianCoroutine;
 
   /// <summary>
   /// Init must run first: it sets the UI roots, camera and static panels that InitScrAndData and
@@ -167,7 +170,10 @@ public class GameStartManager : MonoSingleton<GameStartManager> {
     GoPanel.SetActive(true);
     GoPanel.transform.SetAsLastSibling();
     goTx.text = str;
-    mono.StartCoroutine(HideDebug());
+    if (hideDebugCoroutine != null) {
+      mono.StopCoroutine(hideDebugCoroutine);
+    }
+    hideDebugCoroutine = mono.StartCoroutine(HideDebug());
   }
   static IEnumerator HideDebug() {
     yield return new WaitForSeconds(3);
@@ -177,8 +183,11 @@ public class GameStartManager : MonoSingleton<GameStartManager> {
     chongLianOBJ.SetActive(true);
     chongLianOBJ.transform.SetAsLastSibling();
     chonglianTX.text = showTx;
-    // The panel hides itself after 20 s unless CloseChongLian runs first.
-    mono.StartCoroutine(ShowCJIE());
+    // The panel hides itself 20 s after its last showing unless CloseChongLian runs first.
+    if (chongLianCoroutine != null) {
+      mono.StopCoroutine(chongLianCoroutine);
+    }
+    chongLianCoroutine = mono.StartCoroutine(ShowCJIE());
   }
   public void CloseChongLian() {
     chongLianOBJ.SetActive(false);
