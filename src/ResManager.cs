@@ -164,7 +164,7 @@ public class ResManager : Singleton<ResManager>
         ResUnInsItem resUnInsItem = new ResUnInsItem();
 
         //从AB里面实例化一个GameObjct
-        resUnInsItem.mAssetBundle = allResInsGameObjctDic.ContainsKey(abPath) ? allResInsGameObjctDic[abPath].mAssetBundle : AssetBundle.LoadFromFile(abPath);
+        resUnInsItem.mAssetBundle = OpenBundle(abPath);
         if (resUnInsItem.mAssetBundle == null)
         {
             Debug.LogError("AssetBundle加载为空,请检查路径:" + abPath);
@@ -216,7 +216,7 @@ public class ResManager : Singleton<ResManager>
         ResUnInsItem resUnInsItem = new ResUnInsItem();
 
         //从AB里面实例化一个GameObjct
-        resUnInsItem.mAssetBundle = allResInsGameObjctDic.ContainsKey(abPath) ? allResInsGameObjctDic[abPath].mAssetBundle : AssetBundle.LoadFromFile(abPath);
+        resUnInsItem.mAssetBundle = OpenBundle(abPath);
         if (resUnInsItem.mAssetBundle == null)
         {
             Debug.LogError("AssetBundle加载为空,请检查路径:" + abPath);
@@ -419,7 +419,7 @@ public class ResManager : Singleton<ResManager>
         resInsObjItem = new ResInstanceObjItem();
 
         //从AB里面实例化一个GameObjct
-        resInsObjItem.mAssetBundle = allResUnInsObjDic.ContainsKey(abPath) ? allResUnInsObjDic[abPath].mAssetBundle : AssetBundle.LoadFromFile(abPath);
+        resInsObjItem.mAssetBundle = OpenBundle(abPath);
         if (resInsObjItem.mAssetBundle == null)
         {
             Debug.LogError("AssetBundle加载为空,请检查路径:" + abPath);
@@ -533,7 +533,7 @@ public class ResManager : Singleton<ResManager>
     {
         ResInstanceObjItem objRes = new ResInstanceObjItem();
         //从AB里面实例化一个GameObjct
-        objRes.mAssetBundle = allResUnInsObjDic.ContainsKey(abPath) ? allResUnInsObjDic[abPath].mAssetBundle : AssetBundle.LoadFromFile(abPath);
+        objRes.mAssetBundle = OpenBundle(abPath);
         if (objRes.mAssetBundle == null)
         {
             Debug.LogError("AssetBundle加载为空,请检查路径:" + abPath);
@@ -736,6 +736,17 @@ public class ResManager : Singleton<ResManager>
         releaseListIns.Clear();
         releaseListIns = null;
         #endregion
+    }
+    /// <summary>
+    /// A bundle file opens only once, so a bundle that either cache already holds is shared.
+    /// </summary>
+    private AssetBundle OpenBundle(string abPath)
+    {
+        if (allResUnInsObjDic.ContainsKey(abPath))
+            return allResUnInsObjDic[abPath].mAssetBundle;
+        if (allResInsGameObjctDic.ContainsKey(abPath))
+            return allResInsGameObjctDic[abPath].mAssetBundle;
+        return AssetBundle.LoadFromFile(abPath);
     }
     /// <summary>
     /// Strips the prefix PathEditor.abStremingPath + "/" and asks GetPathByAssetIsHotfix for the
