@@ -7,7 +7,7 @@ using Xunit;
 using Dto = Protocol.Dto.CheckDto.CheckDto;
 
 /// <summary>
-/// Issue 5: the board rules, through PlayerManager.PlayChess as WQZControl.Update calls it and
+/// The board rules, through PlayerManager.PlayChess as WQZControl.Update calls it and
 /// ChessPiecesManager as the program joins them.
 /// </summary>
 [Collection("Game")]

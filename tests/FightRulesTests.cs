@@ -7,7 +7,7 @@ using Xunit;
 using Dto = Protocol.Dto.CheckDto.CheckDto;
 
 /// <summary>
-/// Issue 6 in the test process: WQZControl's pushed moves and undo, FightHandler's subcodes.
+/// WQZControl's pushed moves and undo, FightHandler's subcodes.
 /// </summary>
 [Collection("Game")]
 public class FightRulesTests : System.IDisposable

@@ -6,7 +6,7 @@ using System.Threading;
 using Xunit;
 
 /// <summary>
-/// Issue 6: two logged-in players on one server stand-in, matched by btnRank unless told not to;
+/// Two logged-in players on one server stand-in, matched by btnRank unless told not to;
 /// the colour line tells who is black.
 /// </summary>
 public sealed class FightPair : IDisposable

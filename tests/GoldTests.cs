@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Issue 7: gold keys, boxes and the reward video, driven as a user does.
+/// Gold keys, boxes and the reward video, driven as a user does.
 /// </summary>
 public class GoldTests
 {

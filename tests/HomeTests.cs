@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Issue 4: the home screen and its screens, driven as a user does.
+/// The home screen and its screens, driven as a user does.
 /// </summary>
 public class HomeTests
 {

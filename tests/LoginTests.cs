@@ -3,7 +3,7 @@ using System.Threading;
 using Xunit;
 
 /// <summary>
-/// Issue 3: network, login and the server stand-in, driven as a user does.
+/// Network, login and the server stand-in, driven as a user does.
 /// </summary>
 public class LoginTests
 {

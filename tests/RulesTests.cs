@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issues 4 and 7: the rank bands, the gold text and queue, and the saved volumes reaching the
+/// The rank bands, the gold text and queue, and the saved volumes reaching the
 /// sound. In the "Game" collection: DWManager reads the engine's paths, AudioManager is shared.
 /// </summary>
 [Collection("Game")]

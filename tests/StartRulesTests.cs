@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 2: the rules the start rests on: ResManager's loads and releases.
+/// The rules the start rests on: ResManager's loads and releases.
 /// </summary>
 [Collection("Game")]
 public class StartRulesTests

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Issue 2: the start and the agreement, driven as a new user does.
+/// The start and the agreement, driven as a new user does.
 /// </summary>
 public class StartTests
 {
