@@ -140,7 +140,7 @@ public class GameStartManager : MonoSingleton<GameStartManager> {
     Singleton<UIManagerTools>.Instance.OpenLoading3sPanel();
   }
   private void OnDisable() {
-    MonoSingleton<NetMsgCenter>.Instance.SendMsg(0, 9, null);
+    MonoSingleton<NetMsgCenter>.Instance.SendMsg(MainPack.Login, Login.USER_OFFLINE, null);
   }
   private void OnDestroy() {
     if (onDestroyHandler != null) {

@@ -12,7 +12,7 @@ public class GetBaoXiangWindow :Window
         time1 = 0f;
         isShow = true;
         // The request is sent once per opening, as the window wakes.
-        MonoSingleton<NetMsgCenter>.Instance.SendMsg(2, 6, null);
+        MonoSingleton<NetMsgCenter>.Instance.SendMsg(MainPack.GameHall, GameHall.GetBox, null);
     }
 
     public override void OnClose()

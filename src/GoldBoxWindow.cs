@@ -55,7 +55,7 @@ public class GoldBoxWindow : Window
             is3sBool = true;
             isAllOpen = false;
             // Payload 1 asks for all boxes; OnOpenClick sends 0 for a single box.
-            MonoSingleton<NetMsgCenter>.Instance.SendMsg(2, 4, (int)1);
+            MonoSingleton<NetMsgCenter>.Instance.SendMsg(MainPack.GameHall, GameHall.OpenBox, 1);
         }
     }
     /// <summary>
@@ -72,7 +72,7 @@ public class GoldBoxWindow : Window
             }
             is3sBool = true;
             isOpen = false;
-            MonoSingleton<NetMsgCenter>.Instance.SendMsg(2, 4, (int)0 );
+            MonoSingleton<NetMsgCenter>.Instance.SendMsg(MainPack.GameHall, GameHall.OpenBox, 0);
         }
     }
 

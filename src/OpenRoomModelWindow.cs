@@ -43,7 +43,7 @@ public class OpenRoomModelWindow :Window
         // The release is sent only when the server actually issued a key.
         if (isHaveKey && roomKey > 0)
         {
-            MonoSingleton<NetMsgCenter>.Instance.SendMsg(1, 5, roomKey);
+            MonoSingleton<NetMsgCenter>.Instance.SendMsg(MainPack.Match, Match.ReleaseRoom, roomKey);
         }
         Singleton<UIManagerTools>.Instance.CloseOpenRoomRankPanel();
     }
@@ -90,7 +90,7 @@ public class OpenRoomModelWindow :Window
         // 12345 is not.
         if (int.TryParse(panel.inputKey.text, out key) && key>=100000)
         {
-            MonoSingleton<NetMsgCenter>.Instance.SendMsg(1, 6,key);
+            MonoSingleton<NetMsgCenter>.Instance.SendMsg(MainPack.Match, Match.JoinRoom, key);
         }
     }
 
@@ -100,7 +100,7 @@ public class OpenRoomModelWindow :Window
         // Same guard as OnDestroy, so only an issued key is released.
         if (isHaveKey && roomKey >0)
         {
-            MonoSingleton<NetMsgCenter>.Instance.SendMsg(1, 5, roomKey);
+            MonoSingleton<NetMsgCenter>.Instance.SendMsg(MainPack.Match, Match.ReleaseRoom, roomKey);
         }
         Singleton<UIManagerTools>.Instance.CloseOpenRoomRankPanel();
     }
@@ -117,7 +117,7 @@ public class OpenRoomModelWindow :Window
         MonoSingleton<AudioManager>.Instance.PlayBtnClickAudio();
         if (!isSend)
         {
-       MonoSingleton<NetMsgCenter>.Instance.SendMsg(1, 3,null);
+       MonoSingleton<NetMsgCenter>.Instance.SendMsg(MainPack.Match, Match.CreateRoom, null);
 
             isSend = true;
         }

@@ -93,7 +93,7 @@ public class RankManager
             {
                 string Key = allMGData.DataMsg;
                 // The stored DataMsg is sent as the request key.
-                MonoSingleton<NetMsgCenter>.Instance.SendMsg(6, 1, Key);
+                MonoSingleton<NetMsgCenter>.Instance.SendMsg(MainPack.Rank, Rank.RankList, Key);
             }
         }
     }
