@@ -48,8 +48,7 @@ public class AllGameMsgManager
     /// </summary>
     public AllMsgData Read()
     {
-        AllMsgData data = JsonDataManager.ReadData<AllMsgData>(perPath);
-        return data;
+        return JsonDataManager.ReadData<AllMsgData>(perPath);
     }
 
     /// <summary>

@@ -53,8 +53,7 @@ public class ChessPiecesManager :Singleton<ChessPiecesManager>
         // cast throws.
         if (value!=null)
         {
-            bool isJinjie = (bool)value;
-            SetJingShow(isJinjie);
+            SetJingShow((bool)value);
         }
     }
 
@@ -78,7 +77,6 @@ public class ChessPiecesManager :Singleton<ChessPiecesManager>
     /// </summary>
     public void CreateChessPieces(Vector3 chessPos , ChessPiecesType chessPiecesType,bool isSend)
     {
-        ChessPieces temp = new ChessPieces(chessPos ,chessPiecesType);
         // The stone is recorded on the board before the win check, so the check includes the new
         // stone. isSend lets a caller place a stone without forwarding it.
         GameObject obj = LoadChessPieces(chessPiecesType);
@@ -112,12 +110,9 @@ public class ChessPiecesManager :Singleton<ChessPiecesManager>
     /// <returns></returns>
     private GameObject LoadChessPieces(ChessPiecesType chessPiecesType)
     {
-        string chessPath = "";
-
         if (chessPiecesType == ChessPiecesType.Black)//黑色棋子
         {
-            chessPath = "ChessBlack";
-            GameObject blackObj = LoadChessPiecesByStr(abPath, chessPath, chessParentTF);
+            GameObject blackObj = LoadChessPiecesByStr(abPath, "ChessBlack", chessParentTF);
             if (blackObj!=null)
             {
                 allChessDic.Add(blackObj);
@@ -126,8 +121,7 @@ public class ChessPiecesManager :Singleton<ChessPiecesManager>
         }
         else if (chessPiecesType == ChessPiecesType.White)//白色棋子
         {
-            chessPath = "ChessWhite";
-            GameObject whiteObj = LoadChessPiecesByStr(abPath, chessPath, chessParentTF);
+            GameObject whiteObj = LoadChessPiecesByStr(abPath, "ChessWhite", chessParentTF);
             if (whiteObj != null)
             {
                 allChessDic.Add(whiteObj);

@@ -37,8 +37,7 @@ public class RankListWindow : Window
                         if (rankItem !=null)
                         {
                             // The displayed rank is 1-based, so the first entry shows 1.
-                            int count = i+1;
-                            rankItem.Init(count, data.rankingUserDatas[i]);
+                            rankItem.Init(i+1, data.rankingUserDatas[i]);
                             // Only objects that carry a RankItem are tracked for release.
                             allItem.Add(obj);
                         }

@@ -67,8 +67,7 @@ public class RankManager
     /// </summary>
     public RankDataDic Read()
     {
-        RankDataDic data = JsonDataManager.ReadData<RankDataDic>(rankPerPath);
-        return data;
+        return JsonDataManager.ReadData<RankDataDic>(rankPerPath);
     }
 
     /// <summary>
@@ -91,9 +90,8 @@ public class RankManager
             AllMsgData allMGData = AllGameMsgManager.Instance.Read();
             if (allMGData!=null)
             {
-                string Key = allMGData.DataMsg;
                 // The stored DataMsg is sent as the request key.
-                MonoSingleton<NetMsgCenter>.Instance.SendMsg(MainPack.Rank, Rank.RankList, Key);
+                MonoSingleton<NetMsgCenter>.Instance.SendMsg(MainPack.Rank, Rank.RankList, allMGData.DataMsg);
             }
         }
     }

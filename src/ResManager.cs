@@ -239,7 +239,7 @@ public class ResManager : Singleton<ResManager>
         {
             // CallBack runs before the reference is cached.
             CallBack(request.asset, null, null, null);
-            Object temp = request.asset as Object;
+            Object temp = request.asset;
             if (temp == null)
             {
                 Debug.LogError("AssetBundle加载出错,请检查对象名:" + objName);
@@ -273,7 +273,7 @@ public class ResManager : Singleton<ResManager>
         if (request.isDone && request.asset != null)
         {
             CallBack(request.asset, null, null, null);
-            Object temp = request.asset as Object;
+            Object temp = request.asset;
             if (temp == null)
             {
                 Debug.LogError("AssetBundle加载出错,请检查对象名:" + objName);
@@ -415,8 +415,7 @@ public class ResManager : Singleton<ResManager>
             return obj;
         }
 
-        ResInstanceObjItem resInsObjItem = null;
-        resInsObjItem = new ResInstanceObjItem();
+        ResInstanceObjItem resInsObjItem = new ResInstanceObjItem();
 
         //从AB里面实例化一个GameObjct
         resInsObjItem.mAssetBundle = OpenBundle(abPath);
@@ -755,9 +754,8 @@ public class ResManager : Singleton<ResManager>
     /// </summary>
     private static string ChangePath(string abPath)
     {
-        string path = abPath;
-        string disPath = path.Replace(PathEditor.abStremingPath + "/", "");
-        path = Singleton<HotFixManager>.Instance.GetPathByAssetIsHotfix(disPath);
+        string disPath = abPath.Replace(PathEditor.abStremingPath + "/", "");
+        string path = Singleton<HotFixManager>.Instance.GetPathByAssetIsHotfix(disPath);
         if (path != "")
         {
             abPath = path;
