@@ -23,7 +23,7 @@ public class ChessPieces
 public class ChessPiecesManager :Singleton<ChessPiecesManager>
 {
 
-    private List<GameObject> allChessDic = new List<GameObject>();
+    private List<GameObject> allChessList = new List<GameObject>();
     private Transform chessParentTF;
     /// <summary>
     /// The same bundle path is used for loading and for releasing stones.
@@ -115,7 +115,7 @@ public class ChessPiecesManager :Singleton<ChessPiecesManager>
             GameObject blackObj = LoadChessPiecesByStr(abPath, "ChessBlack", chessParentTF);
             if (blackObj!=null)
             {
-                allChessDic.Add(blackObj);
+                allChessList.Add(blackObj);
             }
             return blackObj;
         }
@@ -124,7 +124,7 @@ public class ChessPiecesManager :Singleton<ChessPiecesManager>
             GameObject whiteObj = LoadChessPiecesByStr(abPath, "ChessWhite", chessParentTF);
             if (whiteObj != null)
             {
-                allChessDic.Add(whiteObj);
+                allChessList.Add(whiteObj);
             }
             return whiteObj;
         }
@@ -148,12 +148,12 @@ public class ChessPiecesManager :Singleton<ChessPiecesManager>
     /// </summary>
     public void ClearAllChessPieces()
     {
-      for (int i=0;i<allChessDic.Count;i++)
+      for (int i=0;i<allChessList.Count;i++)
         {
             // Destroyed entries are skipped.
-            if (allChessDic[i]!=null)
+            if (allChessList[i]!=null)
             {
-                Singleton<ResManager>.Instance.ReleaseInsGameObject(abPath, allChessDic[i]);
+                Singleton<ResManager>.Instance.ReleaseInsGameObject(abPath, allChessList[i]);
             }
         }
     

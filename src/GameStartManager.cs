@@ -187,13 +187,13 @@ public class GameStartManager : MonoSingleton<GameStartManager> {
     if (chongLianCoroutine != null) {
       mono.StopCoroutine(chongLianCoroutine);
     }
-    chongLianCoroutine = mono.StartCoroutine(ShowCJIE());
+    chongLianCoroutine = mono.StartCoroutine(HideChongLian());
   }
   public void CloseChongLian() {
     chongLianOBJ.SetActive(false);
     chonglianTX.text = "";
   }
-  private static System.Collections.IEnumerator ShowCJIE() {
+  private static System.Collections.IEnumerator HideChongLian() {
       yield return new WaitForSeconds(20);
       chongLianOBJ.SetActive(false);
   }

@@ -9,7 +9,7 @@ public class GoldBoxWindow : Window
 
     private bool isAllOpen = true;
     private bool isOpen = true;
-    private float isFTime;
+    private float lockTime;
     private bool is3sBool;
     public override void OnAwake(params object[] parms)
     {
@@ -101,11 +101,11 @@ public class GoldBoxWindow : Window
         base.OnUpdate();
         if (is3sBool)
         {
-            isFTime += Time.deltaTime;
+            lockTime += Time.deltaTime;
             // Only this timer unlocks the buttons; no server reply does.
-            if (isFTime>=3f)
+            if (lockTime>=3f)
             {
-                isFTime = 0f;
+                lockTime = 0f;
                 is3sBool = false;
                 isOpen = true;
                 isAllOpen = true;

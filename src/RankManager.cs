@@ -47,12 +47,12 @@ public class RankManager
     /// <summary>
     /// 初始化存储方法
     /// </summary>
-    /// <param name="momo"></param>
-    public void Init(MonoBehaviour momo)
+    /// <param name="mono"></param>
+    public void Init(MonoBehaviour mono)
     {
         if (!System.IO.File.Exists(rankPerPath))
         {
-            momo.StartCoroutine(JsonDataManager.ConfigJsonData("RankingListData.json", "RankingListData.json", OnFinishCallBack));
+            mono.StartCoroutine(JsonDataManager.ConfigJsonData("RankingListData.json", "RankingListData.json", OnFinishCallBack));
         }
     }
 

@@ -688,14 +688,14 @@ public class ResManager : Singleton<ResManager>
         // keys, which would break a foreach over them.
         foreach (var item in allResUnInsObjDic.Keys)
         {
-            foreach (var ObjUnInsItem in allResUnInsObjDic[item].mObjList)
+            foreach (var unInsItem in allResUnInsObjDic[item].mObjList)
             {
                 // When isAllDestroy is true, every entry qualifies.
-                if (ObjUnInsItem.isLoadNewSceneDestroy | isAllDestroy)
+                if (unInsItem.isLoadNewSceneDestroy | isAllDestroy)
                 {
                     ReleaseUnInsItem tempReleaseUnIns = new ReleaseUnInsItem();
                     tempReleaseUnIns.abPath = item;
-                    tempReleaseUnIns.obj = ObjUnInsItem.mTObj;
+                    tempReleaseUnIns.obj = unInsItem.mTObj;
                     releaseListUnIns.Add(tempReleaseUnIns);
                 }
             }

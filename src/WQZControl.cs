@@ -98,13 +98,13 @@ public class WQZControl
             if (Input.GetMouseButtonDown(0))
             {
                 //射线检测
-                RaycastHit hit1 = new RaycastHit();
-                // The raycast's return value is ignored. A miss leaves hit1.point at zero, and the
+                RaycastHit hit = new RaycastHit();
+                // The raycast's return value is ignored. A miss leaves hit.point at zero, and the
                 // check below drops it.
-                Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit1);
+                Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit);
                 //这个是一个3维的射线检测
-                Debug.Log("AAA:" + hit1.point);
-                Vector3 pos = hit1.point;
+                Debug.Log("AAA:" + hit.point);
+                Vector3 pos = hit.point;
                 // Depth is flattened so the point lies on the z = 0 board plane.
                 pos.z = 0;
                 // A hit exactly at the world origin is treated the same as a miss.

@@ -49,15 +49,15 @@ public class Window
 
     //移除button所有事件
     public void RemoveAllButtonListener() {
-        foreach (Button VARIABLE in mAllButton) {
-            VARIABLE.onClick.RemoveAllListeners();
+        foreach (Button button in mAllButton) {
+            button.onClick.RemoveAllListeners();
         }
     }
 
     //移除toggle所有事件
     public void RemoveAllToggleListener() {
-        foreach (Toggle VARIABLE in mAllToggle) {
-            VARIABLE.onValueChanged.RemoveAllListeners();
+        foreach (Toggle toggle in mAllToggle) {
+            toggle.onValueChanged.RemoveAllListeners();
         }
     }
     
